@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class WindowScr : MonoBehaviour
+{
+    public void WindowDestroy()
+    {
+        Destroy(gameObject);
+    }
+}

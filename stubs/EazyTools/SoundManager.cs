@@ -1,0 +1,96 @@
+// Stand-in for the EazyTools SoundManager package (a sound device): no audio output, it only keeps track of what plays and for how long.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace EazyTools.SoundManager
+{
+    public static class SoundManager
+    {
+        private class Playing
+        {
+            public int id;
+            public AudioClip clip;
+            public float start;
+            public bool loop;
+        }
+
+        private static readonly List<Playing> sounds = new List<Playing>();
+        private static readonly List<Playing> music = new List<Playing>();
+        private static int nextId;
+
+        public static int PlaySound(AudioClip clip)
+        {
+            return PlaySound(clip, 1f, false);
+        }
+
+        public static int PlaySound(AudioClip clip, float volume)
+        {
+            return PlaySound(clip, volume, false);
+        }
+
+        /// <summary>Starts a one-shot sound. With ignoreDuplicates a clip that is still playing is not
+        /// started again and the id of the playing one is returned. Returns -1 for no clip.</summary>
+        public static int PlaySound(AudioClip clip, float volume, bool ignoreDuplicates)
+        {
+            if (clip == null) return -1;
+            Prune(sounds);
+            if (ignoreDuplicates)
+            {
+                Playing same = sounds.Find(p => p.clip == clip);
+                if (same != null) return same.id;
+            }
+            Playing s = Start(clip, false);
+            sounds.Add(s);
+            return s.id;
+        }
+
+        /// <summary>Starts a music track and prints one line naming it. Volume changes nothing (nothing is
+        /// heard); music is kept across scene loads whatever persist says (the game always passes true).</summary>
+        public static int PlayMusic(AudioClip clip, float volume, bool loop, bool persist)
+        {
+            if (clip == null) return -1;
+            Prune(music);
+            Playing m = Start(clip, loop);
+            music.Add(m);
+            Console.WriteLine("Music: " + clip.name);
+            return m.id;
+        }
+
+        public static void StopAllMusic()
+        {
+            music.Clear();
+        }
+
+        public static bool isSoundPlaying(AudioClip clip)
+        {
+            Prune(sounds);
+            return clip != null && sounds.Exists(p => p.clip == clip);
+        }
+
+        public static bool isMusicPlaying(AudioClip clip)
+        {
+            Prune(music);
+            return clip != null && music.Exists(p => p.clip == clip);
+        }
+
+        internal static void ResetState()
+        {
+            sounds.Clear();
+            music.Clear();
+            nextId = 0;
+        }
+
+        private static Playing Start(AudioClip clip, bool loop)
+        {
+            return new Playing { id = nextId++, clip = clip, start = Time.time, loop = loop };
+        }
+
+        // A clip plays until its length has passed in game time; looped ones play until stopped.
+        private static void Prune(List<Playing> list)
+        {
+            float now = Time.time;
+            list.RemoveAll(p => !p.loop && (p.clip == null || now - p.start >= p.clip.length));
+        }
+    }
+}

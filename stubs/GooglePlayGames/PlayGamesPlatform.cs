@@ -1,0 +1,43 @@
+// Stand-in for Google Play Games' PlayGamesPlatform: only the real-time multiplayer client, which links two local programs over TCP.
+using GooglePlayGames.BasicApi;
+using GooglePlayGames.BasicApi.Multiplayer;
+
+namespace GooglePlayGames
+{
+    public class PlayGamesPlatform
+    {
+        private static PlayGamesPlatform instance;
+        private readonly LocalRealTimeClient realTime = new LocalRealTimeClient();
+
+        private PlayGamesPlatform(PlayGamesClientConfiguration configuration) { }
+
+        public static PlayGamesPlatform Instance
+        {
+            get
+            {
+                if (instance == null) instance = new PlayGamesPlatform(PlayGamesClientConfiguration.DefaultConfiguration);
+                return instance;
+            }
+        }
+
+        public static void InitializeInstance(PlayGamesClientConfiguration configuration)
+        {
+            if (instance == null) instance = new PlayGamesPlatform(configuration);
+        }
+
+        /// <summary>Makes Play Games the active platform (here: just makes sure the instance exists).</summary>
+        public static PlayGamesPlatform Activate()
+        {
+            return Instance;
+        }
+
+        public IRealTimeMultiplayerClient RealTime { get { return realTime; } }
+
+        /// <summary>Closes any room's sockets without callbacks and forgets the instance.</summary>
+        internal static void ResetState()
+        {
+            if (instance != null) instance.realTime.Shutdown();
+            instance = null;
+        }
+    }
+}

@@ -1,0 +1,32 @@
+// Stand-in for TextMesh Pro's text components (TMP_Text, TextMeshProUGUI, TextMeshPro): a
+// graphic holding a string.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace TMPro
+{
+    public abstract class TMP_Text : MaskableGraphic
+    {
+        [SerializeField] protected string m_text = "";
+
+        public virtual string text
+        {
+            get { return m_text; }
+            set
+            {
+                if (value == null) value = "";
+                if (m_text != value) { m_text = value; SetVerticesDirty(); }
+            }
+        }
+    }
+
+    public class TextMeshProUGUI : TMP_Text
+    {
+    }
+
+    /// <summary>The world-space variant.</summary>
+    public class TextMeshPro : TMP_Text
+    {
+    }
+}

@@ -1,0 +1,44 @@
+// Stand-in for UnityEngine's Camera: an orthographic view whose pixel size the host sets
+// (nothing is rendered here).
+using System;
+
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+        public bool orthographic = true;
+        /// <summary>Half the view's height in world units.</summary>
+        public float orthographicSize = 5f;
+        public Color backgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
+
+        // Settable here so the host can give the screen's size.
+        public int pixelWidth = 1920;
+        public int pixelHeight = 1080;
+
+        /// <summary>Width over height of the view.</summary>
+        public float aspect { get { return pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f; } }
+
+        /// <summary>
+        /// The enabled camera on an active object tagged "MainCamera"; failing that, one on an active
+        /// object named "Main Camera".
+        /// </summary>
+        public static Camera main
+        {
+            get
+            {
+                foreach (GameObject go in GameObject.FindGameObjectsWithTag("MainCamera"))
+                {
+                    Camera c = go.GetComponent<Camera>();
+                    if (c != null && c.enabled) return c;
+                }
+                foreach (GameObject go in EngineHost.AllObjects())
+                {
+                    if (go.name != "Main Camera" || !go.activeInHierarchy) continue;
+                    Camera c = go.GetComponent<Camera>();
+                    if (c != null && c.enabled) return c;
+                }
+                return null;
+            }
+        }
+    }
+}

@@ -109,7 +109,7 @@ public class BulletScr : OverridableMonoBehaviour
                         {
                             ZombDist = UniScrs.SqrtDistance2(Zombies[i].position, transform.position);
 
-                            if (Zombies[i] != other.transform.parent.gameObject && ZombDist < 20000)
+                            if (Zombies[i] != other.transform.parent && ZombDist < 20000)
                             {
                                 if (CountDmg > 0)
                                 {

@@ -347,11 +347,11 @@ public class GameManagerScr : MonoBehaviour
                     WinCreatedObj.GetComponent<GetChilds>().Childs[0].GetComponent<CounterScr>().TargetNumber = KilledZombies;
 
                     AlmazesCollected = Mathf.Floor(KilledZombies / 30);
-                    // Unlike ClientWin, this payout has no level multiplier, e.g. 95 kills gives
-                    // 3+100 = 103.
-                    WinCreatedObj.GetComponent<GetChilds>().Childs[1].GetComponent<CounterScr>().TargetNumber = AlmazesCollected + 100;
+                    // Level multiplier plus 100, as in ClientWin, e.g. 95 kills at LevelIndex 1
+                    // gives 3*2+100 = 106.
+                    WinCreatedObj.GetComponent<GetChilds>().Childs[1].GetComponent<CounterScr>().TargetNumber = AlmazesCollected * (_GeneralScr.LevelIndex + 1) + 100;
                     WinCreatedObj.transform.GetChild(5).GetChild(1).GetComponent<TextMeshProUGUI>().text = "= " + (_GeneralScr.LevelIndex + 1).ToString();
-                    General.GetComponent<GeneralScr>().Almazes += (int)AlmazesCollected + 100;
+                    General.GetComponent<GeneralScr>().Almazes += (int)AlmazesCollected * (_GeneralScr.LevelIndex + 1) + 100;
 
                     PlayerPrefs.SetInt("Almazes", General.GetComponent<GeneralScr>().Almazes);
                     PlayerPrefs.Save();

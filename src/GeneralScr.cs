@@ -1170,11 +1170,11 @@ public class GeneralScr : MonoBehaviour, RealTimeMultiplayerListener {
 	}
 
 	public void CreateServer() {
-		GameObject.Find("GeneralObj").GetComponent<GeneralScr>().Invoke("initServer", 0f);
+		GameObject.Find("GeneralObj").GetComponent<GeneralScr>().Invoke("GoogleCreateServer", 0f);
 	}
 
 	public void CreateClient() {
-		GameObject.Find("GeneralObj").GetComponent<GeneralScr>().Invoke("showDevices", 0f);
+		GameObject.Find("GeneralObj").GetComponent<GeneralScr>().Invoke("GoogleClient", 0f);
 	}
 
 	public void RestartLevel() {

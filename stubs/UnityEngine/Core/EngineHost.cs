@@ -134,10 +134,10 @@ namespace UnityEngine
             {
                 try { a(); } catch (Exception e) { ReportException(e); }
             }
-            Physics2D.Simulate(Time.deltaTime);
             scripts.RemoveAll(s => s.destroyed);
             var now = scripts.ToList();
             foreach (var mb in now) if (!mb.started && mb.awoken && Live(mb)) { mb.started = true; Call(mb, "Start", null); }
+            Physics2D.Simulate(Time.deltaTime);
             foreach (var mb in now) if (mb.started && Live(mb)) Call(mb, "FixedUpdate", null);
             foreach (var mb in now) if (mb.started && Live(mb)) Call(mb, "Update", null);
             foreach (var inv in invokes.Where(i => i.at <= Time.time + 1e-4f).ToList())

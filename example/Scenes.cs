@@ -162,7 +162,7 @@ public static class Scenes
         Btn("PlayBt", canvas.transform, () => { G().SendGameLevelToClient(); G().LoadGameLevelScene(); });
         Btn("VideoAdsBt", canvas.transform, () => G().WatchVideoAd());
         Img("AlmazImg", canvas.transform);
-        Btn("BackBt", canvas.transform, () => G().LoadSceneClient());
+        Btn("BackBt", canvas.transform, () => { G().FullDisconnect(); G().LoadScene("Main_level"); });
     }
 
     static void HeroLevel()

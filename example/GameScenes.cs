@@ -147,7 +147,15 @@ public static class GameScenes
     class Drops
     {
         public GameObject Blood, BloodDrop, Money, Blast;
-        public Sprite[] BloodOnFloor = Blanks(4), BloodSprs = Blanks(3);
+        public Sprite[] BloodOnFloor = Stains(4), BloodSprs = Blanks(3);
+    }
+
+    /// <summary>Floor stains: dark red 4x4 sprites, so a painted stain shows on BloodFloor.</summary>
+    static Sprite[] Stains(int n)
+    {
+        Sprite[] s = Blanks(n);
+        foreach (Sprite p in s) p.texture.SetPixels(Array.ConvertAll(new Color[16], c => new Color(0.5f, 0, 0, 1)));
+        return s;
     }
 
     static Drops MakeDrops(Transform holder)
@@ -216,6 +224,10 @@ public static class GameScenes
         z.BloodOnFloor = d.BloodOnFloor; z.BloodSprs = d.BloodSprs;
         z.DopObjs = new[] { d.Blast };
         go.AddComponent<IDScr>();
+        // The host's ID over the mirror (GetID): the guest's show lists it.
+        GameObject id = Obj("IDTx", go.transform, 0, 200);
+        id.AddComponent<TextMeshPro>();
+        id.AddComponent<GetID>();
         Order(go, true, true);
         AddSpine(go, ZombieAsset(k), "Idle");
         return go;
@@ -244,6 +256,7 @@ public static class GameScenes
         it.TypeItem = (byte)(i + 1);
         it.MaxHp = ItemHp[i];
         it.DamageSprites = Blanks(3);
+        for (int s = 0; s < 3; s++) it.DamageSprites[s].name = ItemNames[i] + "Damage" + s;
         go.GetComponent<SpriteRenderer>().sprite = it.DamageSprites[0];
         go.AddComponent<IDScr>();
         Order(go, false, false);

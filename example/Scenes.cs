@@ -49,6 +49,7 @@ public static class Scenes
         foreach (string p in loaderParts) Tmp(p, g.LoaderObj.transform, p.Replace("Tx", "")).gameObject.SetActive(p.StartsWith("Loader"));
         g.ErrorConnectionObj = MessageWindow("ErrorConnectionObj", prefabs, "Connection error");
         g.PlayerLeftObj = MessageWindow("PlayerLeftObj", prefabs, "Player left");
+        g.PlayerLeftObj.tag = "Loader"; // GeneralScr makes it while no Loader-tagged object is up: one at a time
         g.RateUsObj = rateUs;
         return go;
     }

@@ -1137,8 +1137,8 @@ public class GeneralScr : MonoBehaviour, RealTimeMultiplayerListener {
 	}
 
 	/// <summary>
-	/// Only "Game_level" and "Levels_level" write a level byte. Any other name sends a package with
-	/// the type byte alone.
+	/// Only "Game_level", "Game_level2" and "Levels_level" write a level byte. Any other name sends a
+	/// package with the type byte alone.
 	/// </summary>
 	public void SendLevelToClient(string LevelName) {
 		if(isMultiplayer && isServer) {
@@ -1147,6 +1147,9 @@ public class GeneralScr : MonoBehaviour, RealTimeMultiplayerListener {
 			switch(LevelName) {
 				case "Game_level":
 					WriteMiniPackage.AddBytes((byte)1);
+					break;
+				case "Game_level2":
+					WriteMiniPackage.AddBytes((byte)2);
 					break;
 				case "Levels_level":
 					WriteMiniPackage.AddBytes((byte)0);
@@ -1188,9 +1191,9 @@ public class GeneralScr : MonoBehaviour, RealTimeMultiplayerListener {
 		if(isSound) {
 			SoundManager.PlaySound(Sounds[25], 1f, true);
 		}
-		// The host tells the guest to load Game_level and then reloads its own current scene.
+		// The host tells the guest to load the host's current level and then reloads it itself.
 		if(isMultiplayer && isServer) {
-			SendLevelToClient("Game_level");
+			SendLevelToClient(SceneManager.GetActiveScene().name);
 			SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
 		}
 		else {

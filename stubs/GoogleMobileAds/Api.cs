@@ -1,4 +1,4 @@
-// Ad-service stand-in for the Google Mobile Ads Unity plugin (GoogleMobileAds.Api): no network, no ads shown; banners keep a shown/hidden state and rewarded videos load at once and pay a fixed reward.
+// Ad-service stand-in for the Google Mobile Ads Unity plugin (GoogleMobileAds.Api): no network, no ads shown; banners keep a shown/hidden state (printed when it changes) and rewarded videos load at once and pay a fixed reward.
 using System;
 using UnityEngine;
 
@@ -66,12 +66,17 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request)
         {
             if (destroyed) return;
+            bool was = IsShown;
             IsLoaded = true;
+            Report(was);
             AdCallbacks.Raise(OnAdLoaded, this, EventArgs.Empty);
         }
 
-        public void Show() { visible = true; }
-        public void Hide() { visible = false; }
+        public void Show() { bool was = IsShown; visible = true; Report(was); }
+        public void Hide() { bool was = IsShown; visible = false; Report(was); }
+
+        // Prints one line when the banner comes on screen or leaves it.
+        void Report(bool was) { if (IsShown != was) Console.WriteLine(IsShown ? "Banner: shown" : "Banner: hidden"); }
 
         public void Destroy()
         {

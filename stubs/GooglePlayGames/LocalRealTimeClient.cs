@@ -63,6 +63,7 @@ namespace GooglePlayGames
 
         public void SendMessageToAll(bool reliable, byte[] data)
         {
+            if (PlayGamesPlatform.Sent != null) PlayGamesPlatform.Sent(data);
             Room room = current;
             if (room == null || !room.connected || data == null) return;
             try

@@ -33,11 +33,15 @@ namespace GooglePlayGames
 
         public IRealTimeMultiplayerClient RealTime { get { return realTime; } }
 
+        /// <summary>Sees every message handed to SendMessageToAll, linked or not (tests read what a side sends).</summary>
+        public static System.Action<byte[]> Sent;
+
         /// <summary>Closes any room's sockets without callbacks and forgets the instance.</summary>
         internal static void ResetState()
         {
             if (instance != null) instance.realTime.Shutdown();
             instance = null;
+            Sent = null;
         }
     }
 }

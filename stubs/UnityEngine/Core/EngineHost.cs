@@ -149,12 +149,13 @@ namespace UnityEngine
                     Console.WriteLine("Trying to Invoke method: " + inv.target.GetType().Name + "." + inv.method + " couldn't be called.");
             }
             foreach (var mb in now) if (mb.started && Live(mb)) Call(mb, "LateUpdate", null);
+            // A load comes first, so what a new scene's Awake destroys is gone before its Start.
+            SceneManager.DoPendingLoad();
             foreach (var d in toDestroy.Where(d => d.at <= Time.time + 1e-4f).ToList())
             {
                 toDestroy.Remove(d);
                 if (!d.obj.destroyed) DestroyNow(d.obj);
             }
-            SceneManager.DoPendingLoad();
         }
 
         /// <summary>Runs frames for that much game time.</summary>

@@ -37,6 +37,7 @@ namespace UnityEngine
             if (dest == null || source == null) return;
             Color[] to = dest.Pixels();
             int dw = dest.width, dh = dest.height;
+            if (source.width == dw && source.height == dh) { Array.Copy(source.Pixels(), to, dw * dh); return; }
             for (int j = 0; j < dh; j++)
             {
                 int sy = (int)((j + 0.5f) * source.height / dh);

@@ -113,12 +113,8 @@ namespace UnityEngine
             {
                 int ry = sy + j, dy = destY + j;
                 if (ry < 0 || ry >= src.height || dy < 0 || dy >= h) continue;
-                for (int i = 0; i < sw; i++)
-                {
-                    int rx = sx + i, dx = destX + i;
-                    if (rx < 0 || rx >= src.width || dx < 0 || dx >= w) continue;
-                    to[dy * w + dx] = from[ry * src.width + rx];
-                }
+                int i0 = Math.Max(0, Math.Max(-sx, -destX)), i1 = Math.Min(sw, Math.Min(src.width - sx, w - destX));
+                if (i1 > i0) Array.Copy(from, ry * src.width + sx + i0, to, dy * w + destX + i0, i1 - i0);
             }
         }
     }

@@ -56,16 +56,16 @@ public static class GameScenes
     {
         switch (type)
         {
-            case 1: return new Kind { Name = "Zombie", Type = 1, Hp = 5, Dmg = 5, DmgPower = 4, AttackDistance = 50, Speed = 3f, Cost = 2, Difficul = 1, Chance = 1, Skins = CommonSkins };
-            case 2: return new Kind { Name = "ZombieRunner", Type = 2, Hp = 3, Dmg = 4, DmgPower = 3, AttackDistance = 50, Speed = 5f, Cost = 2, Difficul = 1, Chance = 1 };
-            case 3: return new Kind { Name = "ZombieFat", Type = 3, Hp = 15, Dmg = 12, DmgPower = 8, AttackDistance = 60, Speed = 2f, Cost = 5, Difficul = 3, Chance = 1, AttackAnim = "Attack_Fat" };
-            case 4: return new Kind { Name = "ZombieCop", Type = 4, Hp = 8, Dmg = 8, DmgPower = 5, AttackDistance = 55, Speed = 3.5f, Cost = 4, Difficul = 2, Chance = 1, AttackAnim = "Attack2" };
-            case 8: return new Kind { Name = "ZombieBoomer", Type = 8, Hp = 6, Dmg = 6, DmgPower = 4, AttackDistance = 50, Speed = 2.5f, Cost = 4, Difficul = 3, Chance = 1 };
-            case 6: return new Kind { Name = "ZombieWoman", Type = 6, Hp = 4, Dmg = 4, DmgPower = 3, AttackDistance = 50, Speed = 3.5f, Cost = 2, Difficul = 1, Chance = 1, Skins = CommonSkins };
-            case 5: return new Kind { Name = "ZombieSoldier", Type = 5, Hp = 10, Dmg = 7, DmgPower = 5, AttackDistance = 55, Speed = 3f, Cost = 4, Difficul = 2, Chance = 1, AttackAnim = "Attack2" };
-            case 7: return new Kind { Name = "ZombieBig", Type = 7, Hp = 25, Dmg = 15, DmgPower = 10, AttackDistance = 65, Speed = 1.6f, Cost = 8, Difficul = 4, Chance = 1, AttackAnim = "Attack_Fat" };
-            case 9: return new Kind { Name = "ZombieDog", Type = 9, Hp = 2, Dmg = 3, DmgPower = 2, AttackDistance = 45, Speed = 6f, Cost = 1, Difficul = 1, Chance = 1 };
-            default: return new Kind { Name = "ZombieBoss", Type = 10, Hp = 60, Dmg = 20, DmgPower = 12, AttackDistance = 70, Speed = 1.4f, Cost = 20, Difficul = 8, Chance = 1, AttackAnim = "Attack_Fat" };
+            case 1: return new Kind { Name = "Zombie", Type = 1, Hp = 3, Dmg = 1, DmgPower = 4, AttackDistance = 50, Speed = 3f, Cost = 2, Difficul = 1, Chance = 1, Skins = CommonSkins };
+            case 2: return new Kind { Name = "ZombieRunner", Type = 2, Hp = 2, Dmg = 1, DmgPower = 3, AttackDistance = 50, Speed = 5f, Cost = 2, Difficul = 1, Chance = 1 };
+            case 3: return new Kind { Name = "ZombieFat", Type = 3, Hp = 8, Dmg = 2, DmgPower = 8, AttackDistance = 60, Speed = 2f, Cost = 5, Difficul = 3, Chance = 1, AttackAnim = "Attack_Fat" };
+            case 4: return new Kind { Name = "ZombieCop", Type = 4, Hp = 5, Dmg = 1, DmgPower = 5, AttackDistance = 55, Speed = 3.5f, Cost = 4, Difficul = 2, Chance = 1, AttackAnim = "Attack2" };
+            case 8: return new Kind { Name = "ZombieBoomer", Type = 8, Hp = 4, Dmg = 1, DmgPower = 4, AttackDistance = 50, Speed = 2.5f, Cost = 4, Difficul = 3, Chance = 1 };
+            case 6: return new Kind { Name = "ZombieWoman", Type = 6, Hp = 4, Dmg = 1, DmgPower = 3, AttackDistance = 50, Speed = 3.5f, Cost = 2, Difficul = 1, Chance = 1, Skins = CommonSkins };
+            case 5: return new Kind { Name = "ZombieSoldier", Type = 5, Hp = 10, Dmg = 2, DmgPower = 5, AttackDistance = 55, Speed = 3f, Cost = 4, Difficul = 2, Chance = 1, AttackAnim = "Attack2" };
+            case 7: return new Kind { Name = "ZombieBig", Type = 7, Hp = 25, Dmg = 5, DmgPower = 10, AttackDistance = 65, Speed = 1.6f, Cost = 8, Difficul = 4, Chance = 1, AttackAnim = "Attack_Fat" };
+            case 9: return new Kind { Name = "ZombieDog", Type = 9, Hp = 2, Dmg = 1, DmgPower = 2, AttackDistance = 45, Speed = 6f, Cost = 1, Difficul = 1, Chance = 1 };
+            default: return new Kind { Name = "ZombieBoss", Type = 10, Hp = 60, Dmg = 6, DmgPower = 12, AttackDistance = 70, Speed = 1.4f, Cost = 20, Difficul = 8, Chance = 1, AttackAnim = "Attack_Fat" };
         }
     }
 

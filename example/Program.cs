@@ -29,9 +29,9 @@ public static class Program
         long frames = 0;
         while (!EngineHost.QuitRequested)
         {
+            EngineHost.Frame();
             if (lines.TryTake(out string line)) { if (!Command(line)) break; }
             else if (lines.IsCompleted) break;
-            EngineHost.Frame();
             frames++;
             long ahead = frames * 1000 / 60 - clock.ElapsedMilliseconds;
             if (ahead > 0) Thread.Sleep((int)ahead);
@@ -88,12 +88,22 @@ public static class Program
         if (tmp != null) sb.Append(" \"").Append(tmp.text).Append('"');
         var txt = go.GetComponent<Text>();
         if (txt != null) sb.Append(" \"").Append(txt.text).Append('"');
+        var gr = go.GetComponent<Graphic>();
+        if (gr != null && gr.color != Color.white) sb.Append(" (").Append(ColorName(gr.color)).Append(')');
         var b = go.GetComponent<Button>();
         if (b != null && !b.interactable) sb.Append(" [not interactable]");
         if (!(go.transform is RectTransform))
             sb.Append(string.Format(CultureInfo.InvariantCulture, " at ({0:0.#}, {1:0.#})", go.transform.position.x, go.transform.position.y));
         sb.Append('\n');
         foreach (Transform c in go.transform) if (c.gameObject.activeSelf) ShowTree(c.gameObject, depth + 1, sb);
+    }
+
+    static string ColorName(Color c)
+    {
+        if (c == Color.red) return "red";
+        if (c == Color.green) return "green";
+        if (c == Color.yellow) return "yellow";
+        return c.ToString();
     }
 
     public static string Inspect(string name)

@@ -31,13 +31,6 @@ public class UpdateManager : MonoBehaviour {
 		}
 	}
 
-	// Clears the static state (the host calls this between tests).
-	internal static void ResetState() {
-		Instance = null;
-		Items.Clear();
-		AddedFrames.Clear();
-	}
-
 	// An item added this frame waits for the next one, so its Start runs before its first UpdateMe.
 	bool IsLive(int i) {
 		OverridableMonoBehaviour _item = Items[i];

@@ -46,7 +46,6 @@ namespace UnityEngine
                     m = bt.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                         .Where(x => x.Name == name && x.GetParameters().Length <= 1)
                         .OrderBy(x => x.GetParameters().Length).FirstOrDefault();
-                if (m != null && m.IsVirtual) m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, m.GetParameters().Select(p => p.ParameterType).ToArray(), null) ?? m;
                 methods[(t, name)] = m;
                 return m;
             }

@@ -61,10 +61,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         { return (T)Cloner.Clone(original, position, rotation); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            T copy = (T)Cloner.Clone(original, null, null, parent);
-            return copy;
-        }
+        { return (T)Cloner.Clone(original, null, null, parent); }
     }
 
     /// <summary>Copies a hierarchy with its components, as Unity's Instantiate does.</summary>

@@ -135,7 +135,9 @@ namespace UnityEngine
             }
             scripts.RemoveAll(s => s.destroyed);
             var now = scripts.ToList();
-            foreach (var mb in now) if (!mb.started && mb.awoken && Live(mb)) { mb.started = true; Call(mb, "Start", null); }
+            // Scripts switched on or made during a Start get theirs in the same pass, before any input.
+            for (var todo = now; todo.Count > 0; todo = scripts.Where(s => !s.started && s.awoken && Live(s)).ToList())
+                foreach (var mb in todo) if (!mb.started && mb.awoken && Live(mb)) { mb.started = true; Call(mb, "Start", null); }
             Physics2D.Simulate(Time.deltaTime);
             foreach (var mb in now) if (mb.started && Live(mb)) Call(mb, "FixedUpdate", null);
             foreach (var mb in now) if (mb.started && Live(mb)) Call(mb, "Update", null);

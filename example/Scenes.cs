@@ -42,7 +42,7 @@ public static class Scenes
         g.Particle = UIEffect("ParticleOneUp", prefabs);
         g.CenterXY = new Vector2(-5000, -5000);
         g.PauseObj = PauseWindow(prefabs, g);
-        g.DisconnectWindowObj = ResultWindow("WindowDisconnectObj", prefabs, 3, g);
+        g.DisconnectWindowObj = ResultWindow("WindowDisconnectObj", prefabs, 3, g, true);
         g.LoaderObj = UI("Loader", prefabs);
         g.LoaderObj.tag = "Loader";
         string[] loaderParts = { "LoaderBg", "LoaderImg", "LoaderTx", "CreateTx", "QuickTx", "ConnectTx" };
@@ -88,8 +88,9 @@ public static class Scenes
     /// <summary>
     /// The win, defeat and disconnect windows: Childs[0] kills and [1] gems (CounterScr), [2] the
     /// wave bonus text; child 1's child 0 the wave bonus mark; child multIndex's child 1 "= N".
+    /// Once the room is gone (roomGone) there is no restart, and MenuBt leaves the room first.
     /// </summary>
-    public static GameObject ResultWindow(string name, Transform holder, int multIndex, GeneralScr g)
+    public static GameObject ResultWindow(string name, Transform holder, int multIndex, GeneralScr g, bool roomGone = false)
     {
         GameObject w = Img(name, holder);
         w.tag = "Windows";
@@ -98,12 +99,13 @@ public static class Scenes
         GameObject bonusMark = Img("WaveBonusImg", gems.transform);
         bonusMark.SetActive(false);
         TextMeshProUGUI bonus = Tmp("WaveBonusTx", bonusMark.transform);
-        PBtn("RestartBt", w.transform, g, "RestartLevelClient");
+        if (!roomGone) PBtn("RestartBt", w.transform, g, "RestartLevelClient");
         while (w.transform.childCount < multIndex) Img("Decor" + w.transform.childCount, w.transform);
         GameObject mult = Img("MultiplierImg", w.transform);
         Img("GemImg", mult.transform);
         Tmp("MultiplierTx", mult.transform);
-        PBtn("MenuBt", w.transform, g, "LoadSceneClientServer");
+        GameObject menu = PBtn("MenuBt", w.transform, g, roomGone ? "FullDisconnect" : "LoadSceneClientServer");
+        if (roomGone) menu.GetComponent<Button>().onClick.AddPersistentListener(g, "LoadSceneClientServer");
         w.AddComponent<GetChilds>().Childs = new[] { kills, gems, bonus.gameObject };
         return w;
     }
@@ -199,6 +201,6 @@ public static class Scenes
         Btn("RunGoogleCreate", canvas.transform, () => G().RunGoogleCreate());
         Btn("RunGoogleConnect", canvas.transform, () => G().RunGoogleConnect());
         Btn("RunGoogleRandomConnect", canvas.transform, () => G().RunGoogleRandomConnect());
-        Back(canvas.transform, "Main_level");
+        Btn("BackBt", canvas.transform, () => { G().FullDisconnect(); G().LoadScene("Main_level"); });
     }
 }

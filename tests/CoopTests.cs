@@ -114,6 +114,11 @@ public class CoopTests
         GameObject[] c = Tagged("Windows").Single(o => o.name == "WindowDisconnectObj(Clone)").GetComponent<GetChilds>().Childs;
         Assert.Equal((95f, 7f, "= 4"), (c[0].GetComponent<CounterScr>().TargetNumber, c[1].GetComponent<CounterScr>().TargetNumber, World.Text("WaveBonusTx")));
         Assert.Contains("Almazes\t57", File.ReadAllText(World.Prefs));
+        // No restart into the gone room: the way out leaves it, to single-player levels.
+        Assert.Null(World.Find("RestartBt"));
+        World.Click("MenuBt");
+        Assert.Equal(("Levels_level", false), (World.Scene, World.G.isMultiplayer));
+        Assert.True(PlayOn);
         World.NoExceptions();
     }
 
@@ -226,6 +231,9 @@ public class CoopTests
         Until(() => World.Find("ErrorConnectionObj(Clone)") != null);
         Assert.Empty(Tagged("Loader"));
         Assert.Equal("Multipl_level", World.Scene);
+        Click("OkBt", "BackBt", "PlayBt");
+        Assert.True(PlayOn && !World.G.isMultiplayer);
+        Click("BackBt", "MultiplayerBt");
         World.G.CreateServer();
         World.Run(0.1f);
         Assert.True(World.G.isServer && World.Find("Loader(Clone)") != null);

@@ -80,7 +80,7 @@ public class LevelTests
         Axis("Horizontal", 1);
         Axis("Vertical", 1);
         World.Run(13);
-        Assert.Equal(new Vector3(3000, -100, 2440), hero.transform.position + Vector3.forward * cam.position.x);
+        Assert.Equal(new Vector3(3000, -100, 2440), hero.transform.position + new Vector3(0, 0, cam.position.x));
         hero.Hp = 40;
         World.Run(0.1f);
         Assert.Equal(40, fill.sizeDelta.x);
@@ -90,7 +90,7 @@ public class LevelTests
         Axis("Horizontal", -1);
         Axis("Vertical", -1);
         World.Run(18);
-        Assert.Equal(new Vector3(-1040, -350, -440), hero.transform.position + Vector3.forward * cam.position.x);
+        Assert.Equal(new Vector3(-1040, -350, -440), hero.transform.position + new Vector3(0, 0, cam.position.x));
         Axis("Horizontal", 0);
         Axis("Horizontal2", 0.2f);
         World.Run(0.1f);

@@ -117,7 +117,7 @@ public class LevelTests
         Until(() => Zs.Any(g => g.GetComponent<ZombieScr>().Hp < 3));
         Assert.Equal("1 1", Count("BloodSplash(Clone)") + " " + Count("BloodDrop(Clone)"));
         World.Run(1);
-        Assert.True(World.Find("BloodFloor").GetComponentsInChildren<SpriteRenderer>().Sum(r => r.sprite.texture.GetPixels().Count(c => c.a > 0)) >= 16);
+        Assert.True(World.Find("BloodFloor").transform.Cast<Transform>().Sum(t => t.GetComponent<SpriteRenderer>().sprite.texture.GetPixels().Count(c => c.a > 0)) >= 16);
         Until(() => Gm.KilledZombies == 1);
         GameObject corpse = World.Find("ZombieDie(Clone)"), money = World.Find("MoneyFly(Clone)");
         float y = money.transform.position.y;

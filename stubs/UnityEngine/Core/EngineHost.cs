@@ -14,7 +14,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> Objects = new List<GameObject>();
         static readonly List<MonoBehaviour> scripts = new List<MonoBehaviour>();
         static readonly ConcurrentQueue<Action> posted = new ConcurrentQueue<Action>();
-        static readonly List<(Object obj, float at)> toDestroy = new List<(Object, float)>();
+        static readonly List<Object> toDestroy = new List<Object>();
         class InvokeEntry { public MonoBehaviour target; public string method; public float at, rate; }
         static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
@@ -90,12 +90,8 @@ namespace UnityEngine
 
         internal static void AddInvoke(MonoBehaviour mb, string method, float delay, float rate)
         { invokes.Add(new InvokeEntry { target = mb, method = method, at = Time.time + delay, rate = rate }); }
-        internal static void CancelInvoke(MonoBehaviour mb, string method)
-        { invokes.RemoveAll(i => i.target == (object)mb && (method == null || i.method == method)); }
-        internal static bool IsInvoking(MonoBehaviour mb, string method)
-        { return invokes.Any(i => i.target == (object)mb && i.method == method); }
 
-        internal static void ScheduleDestroy(Object o, float t) { toDestroy.Add((o, Time.time + t)); }
+        internal static void ScheduleDestroy(Object o) { toDestroy.Add(o); }
 
         internal static void DestroyNow(Object o)
         {
@@ -147,15 +143,15 @@ namespace UnityEngine
                 if (inv.target.destroyed) { invokes.Remove(inv); continue; }
                 if (inv.rate < 0) invokes.Remove(inv); else inv.at += inv.rate > 0 ? inv.rate : Time.deltaTime;
                 if (!Call(inv.target, inv.method, null))
-                    Console.WriteLine("Trying to Invoke method: " + inv.target.GetType().Name + "." + inv.method + " couldn't be called.");
+                    Console.WriteLine("Invoke: " + inv.target.GetType().Name + " has no method " + inv.method);
             }
             foreach (var mb in now) if (mb.started && Live(mb)) Call(mb, "LateUpdate", null);
             // A load comes first, so what a new scene's Awake destroys is gone before its Start.
             SceneManager.DoPendingLoad();
-            foreach (var d in toDestroy.Where(d => d.at <= Time.time + 1e-4f).ToList())
+            foreach (var o in toDestroy.ToList())
             {
-                toDestroy.Remove(d);
-                if (!d.obj.destroyed) DestroyNow(d.obj);
+                toDestroy.Remove(o);
+                if (!o.destroyed) DestroyNow(o);
             }
         }
 
@@ -207,13 +203,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get { return 1f / 60f; } }
-        public static float fixedDeltaTime { get { return 1f / 60f; } }
-        public static float unscaledDeltaTime { get { return deltaTime; } }
-        public static float smoothDeltaTime { get { return deltaTime; } }
-        public static float timeScale = 1f;
         public static float time { get; private set; }
-        public static float realtimeSinceStartup { get { return time; } }
-        public static float unscaledTime { get { return time; } }
         public static int frameCount { get; private set; }
         internal static void Advance() { frameCount++; time = frameCount / 60f; }
         internal static void ResetState() { frameCount = 0; time = 0; }
@@ -239,13 +229,12 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public bool IsValid() { return name != null; }
     }
 
     public static class SceneManager
@@ -255,7 +244,6 @@ namespace UnityEngine.SceneManagement
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
         internal static void Register(string name, Action build) { scenes.RemoveAll(s => s.name == name); scenes.Add((name, build)); }
-        public static int sceneCountInBuildSettings { get { return scenes.Count; } }
 
         public static Scene GetActiveScene()
         {
@@ -264,12 +252,12 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string sceneName)
         {
             int i = scenes.FindIndex(s => s.name == sceneName);
-            if (i < 0) { Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings"); return; }
+            if (i < 0) { Debug.LogError("LoadScene: no scene named " + sceneName); return; }
             pending = i;
         }
         public static void LoadScene(int sceneBuildIndex)
         {
-            if (sceneBuildIndex < 0 || sceneBuildIndex >= scenes.Count) { Debug.LogError("Scene with build index " + sceneBuildIndex + " couldn't be loaded"); return; }
+            if (sceneBuildIndex < 0 || sceneBuildIndex >= scenes.Count) { Debug.LogError("LoadScene: no scene with build index " + sceneBuildIndex); return; }
             pending = sceneBuildIndex;
         }
 

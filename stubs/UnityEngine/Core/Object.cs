@@ -9,11 +9,6 @@ using System.Reflection;
 namespace UnityEngine
 {
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 
     public class Object
     {
@@ -24,7 +19,6 @@ namespace UnityEngine
 
         public virtual string name { get { return objName; } set { objName = value; } }
         public int GetInstanceID() { return instanceId; }
-        public override string ToString() { return name; }
 
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
         public static bool operator ==(Object a, Object b)
@@ -38,9 +32,7 @@ namespace UnityEngine
         public override bool Equals(object o) { return o is Object ob ? this == ob : (o == null && destroyed); }
         public override int GetHashCode() { return instanceId; }
 
-        public static void Destroy(Object obj) { Destroy(obj, 0f); }
-        public static void Destroy(Object obj, float t) { if (!IsNull(obj)) EngineHost.ScheduleDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) EngineHost.DestroyNow(obj); }
+        public static void Destroy(Object obj) { if (!IsNull(obj)) EngineHost.ScheduleDestroy(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -57,17 +49,14 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
         public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         { return (T)Cloner.Clone(original, position, rotation); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        { return (T)Cloner.Clone(original, null, null, parent); }
     }
 
     /// <summary>Copies a hierarchy with its components, as Unity's Instantiate does.</summary>
     static class Cloner
     {
-        public static Object Clone(Object original, Vector3? pos, Quaternion? rot, Transform parent = null)
+        public static Object Clone(Object original, Vector3 pos, Quaternion rot)
         {
             GameObject src = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
@@ -79,11 +68,8 @@ namespace UnityEngine
                 copy.name = src.name + "(Clone)";
                 foreach (var pair in map.ToList())
                     if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
-                if (parent != null) copy.transform.SetParent(parent, false);
-                if (pos.HasValue) copy.transform.position = pos.Value;
-                else if (parent == null) copy.transform.position = src.transform.position;
-                if (rot.HasValue) copy.transform.rotation = rot.Value;
-                else if (parent == null) copy.transform.rotation = src.transform.rotation;
+                copy.transform.position = pos;
+                copy.transform.rotation = rot;
             }
             finally { EngineHost.loading--; }
             EngineHost.Awaken(copy);

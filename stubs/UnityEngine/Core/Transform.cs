@@ -18,12 +18,6 @@ namespace UnityEngine
             t.localPos = localPos; t.localAngle = localAngle; t.localScl = localScl;
             if (this is RectTransform a && t is RectTransform b) { b.sizeDelta = a.sizeDelta; b.anchoredPosition = a.anchoredPosition; }
         }
-        internal void MoveChildrenTo(Transform t)
-        {
-            foreach (var c in children) { c.parentT = t; t.children.Add(c); }
-            children.Clear();
-            if (parentT != null) { int i = parentT.children.IndexOf(this); parentT.children[i] = t; t.parentT = parentT; }
-        }
         internal void SetParentRaw(Transform p)
         {
             if (parentT != null) parentT.children.Remove(this);
@@ -48,12 +42,12 @@ namespace UnityEngine
                 return new Vector3(p.x * localScl.x, p.y * localScl.y, p.z * localScl.z);
             }
         }
-        public Vector3 TransformPoint(Vector3 local)
+        Vector3 TransformPoint(Vector3 local)
         {
             Vector3 s = lossyScale;
             return position + Rotate(new Vector3(local.x * s.x, local.y * s.y, local.z * s.z), worldAngle);
         }
-        public Vector3 InverseTransformPoint(Vector3 world)
+        Vector3 InverseTransformPoint(Vector3 world)
         {
             Vector3 s = lossyScale, v = Rotate(world - position, -worldAngle);
             return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
@@ -71,12 +65,7 @@ namespace UnityEngine
             get { return Quaternion.Euler(0, 0, worldAngle); }
             set { localAngle = value.eulerAngles.z - (parentT == null ? 0 : parentT.worldAngle); }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value.x, value.y, value.z); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value.x, value.y, value.z); } }
         public Vector3 localScale { get { return localScl; } set { localScl = value; } }
-        public Vector3 right { get { return Rotate(new Vector3(1, 0, 0), worldAngle); } }
-        public Vector3 up { get { return Rotate(new Vector3(0, 1, 0), worldAngle); } }
-        public void Translate(Vector3 v) { position = position + v; }
 
         public Transform parent { get { return parentT; } set { SetParent(value, true); } }
         public Transform root { get { return parentT == null ? this : parentT.root; } }
@@ -98,9 +87,6 @@ namespace UnityEngine
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public int GetSiblingIndex() { return parentT == null ? 0 : parentT.children.IndexOf(this); }
-        public void SetSiblingIndex(int i) { if (parentT != null) { parentT.children.Remove(this); parentT.children.Insert(Math.Min(i, parentT.children.Count), this); } }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
         public Transform Find(string n)
         {
             Transform t = this;

@@ -4,23 +4,18 @@ using System;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
-        public AndroidJavaObject(string className, params object[] args) { throw NoJava(className); }
-        protected AndroidJavaObject(bool isClass, string className) { throw NoJava(className); }
+        protected AndroidJavaObject(string className) { throw NoJava(className); }
 
-        internal static Exception NoJava(string className) { return new Exception("AndroidJavaObject: no Java VM here (" + className + ")"); }
+        static Exception NoJava(string name) { return new Exception("AndroidJavaObject: no Java VM here (" + name + ")"); }
 
         public T Call<T>(string methodName, params object[] args) { throw NoJava(methodName); }
-        public void Call(string methodName, params object[] args) { throw NoJava(methodName); }
         public T CallStatic<T>(string methodName, params object[] args) { throw NoJava(methodName); }
-        public void CallStatic(string methodName, params object[] args) { throw NoJava(methodName); }
-        public T GetStatic<T>(string fieldName) { throw NoJava(fieldName); }
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
     {
-        public AndroidJavaClass(string className) : base(true, className) { }
+        public AndroidJavaClass(string className) : base(className) { }
     }
 }

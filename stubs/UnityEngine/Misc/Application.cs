@@ -1,15 +1,10 @@
 // Stand-in for UnityEngine's Application: a Linux player with no browser; Quit asks the host
 // loop to stop.
 using System;
-using System.IO;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8,
-        Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17,
-    }
+    public enum RuntimePlatform { WindowsPlayer, LinuxPlayer }
 
     public static class Application
     {
@@ -19,8 +14,6 @@ namespace UnityEngine
         public static string LastOpenedURL;
 
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isPlaying { get { return true; } }
-        public static string persistentDataPath { get { return Directory.GetCurrentDirectory(); } }
 
         /// <summary>No browser here: prints "OpenURL: url" and keeps it in LastOpenedURL.</summary>
         public static void OpenURL(string url)

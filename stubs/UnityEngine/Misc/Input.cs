@@ -14,12 +14,6 @@ namespace UnityEngine
             lock (axes) return axisName != null && axes.TryGetValue(axisName, out float v) ? v : 0f;
         }
 
-        public static float GetAxisRaw(string axisName)
-        {
-            float v = GetAxis(axisName);
-            return v > 0f ? 1f : v < 0f ? -1f : 0f;
-        }
-
         /// <summary>For the host: sets an axis, clamped to -1..1.</summary>
         public static void SetAxis(string axisName, float value)
         {

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine's PlayerPrefs: keys kept in a text file so the next start of the
 // program reads them. The file is $UNITY_PLAYERPREFS, else playerprefs.txt in the current
-// directory; one "type<TAB>key<TAB>value" line per key (i int, f float, s string), with
+// directory; one "type<TAB>key<TAB>value" line per key (i int, s string), with
 // backslash escapes for \, tab, CR and LF.
 using System;
 using System.Collections.Generic;
@@ -33,7 +33,7 @@ namespace UnityEngine
             foreach (string line in File.ReadAllLines(path, Encoding.UTF8))
             {
                 string[] parts = line.Split('\t');
-                if (parts.Length != 3 || parts[0].Length != 1 || "ifs".IndexOf(parts[0][0]) < 0) continue;
+                if (parts.Length != 3 || parts[0].Length != 1 || "is".IndexOf(parts[0][0]) < 0) continue;
                 prefs[Unescape(parts[1])] = new KeyValuePair<char, string>(parts[0][0], Unescape(parts[2]));
             }
             return prefs;
@@ -101,7 +101,6 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Set(key, 'i', value.ToString(CultureInfo.InvariantCulture)); }
-        public static void SetFloat(string key, float value) { Set(key, 'f', value.ToString("R", CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string value) { Set(key, 's', value); }
 
         /// <summary>The stored int, or defaultValue when the key is missing or holds another type.</summary>
@@ -110,27 +109,12 @@ namespace UnityEngine
             return TryGet(key, 'i', out string v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out int r) ? r : defaultValue;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return TryGet(key, 'f', out string v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float r) ? r : defaultValue;
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             return TryGet(key, 's', out string v) ? v : defaultValue;
         }
 
         public static bool HasKey(string key) { lock (gate) return key != null && Prefs().ContainsKey(key); }
-
-        public static void DeleteKey(string key)
-        {
-            lock (gate) { if (key != null && Prefs().Remove(key)) Write(); }
-        }
-
-        public static void DeleteAll()
-        {
-            lock (gate) { Prefs().Clear(); Write(); }
-        }
 
         public static void Save() { lock (gate) Write(); }
 

@@ -4,16 +4,9 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
 {
-    public interface IUserProfile
-    {
-        string userName { get; }
-        string id { get; }
-    }
-
-    public interface ILocalUser : IUserProfile
+    public interface ILocalUser
     {
         void Authenticate(Action<bool> callback);
-        void Authenticate(Action<bool, string> callback);
         bool authenticated { get; }
     }
 }
@@ -25,15 +18,11 @@ namespace UnityEngine
         sealed class LocalUser : ILocalUser
         {
             public bool authenticated { get; set; }
-            public string userName { get { return "LocalUser"; } }
-            public string id { get { return "0"; } }
 
-            public void Authenticate(Action<bool> callback) { Authenticate((ok, error) => callback?.Invoke(ok)); }
-
-            public void Authenticate(Action<bool, string> callback)
+            public void Authenticate(Action<bool> callback)
             {
                 authenticated = true;
-                callback?.Invoke(true, null);
+                callback?.Invoke(true);
             }
         }
 

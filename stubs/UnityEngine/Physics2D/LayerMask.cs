@@ -5,34 +5,14 @@ namespace UnityEngine
 {
     public struct LayerMask
     {
-        // The 32 layer names; Unity's built-in ones are named from the start.
-        static readonly string[] names = NewNames();
-
-        static string[] NewNames()
-        {
-            var n = new string[32];
-            for (int i = 0; i < 32; i++) n[i] = "";
-            n[0] = "Default"; n[1] = "TransparentFX"; n[2] = "Ignore Raycast"; n[4] = "Water"; n[5] = "UI";
-            return n;
-        }
-
-        int m_Mask;
-
-        public int value { get { return m_Mask; } set { m_Mask = value; } }
-
-        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-        public static implicit operator LayerMask(int intVal) { LayerMask m; m.m_Mask = intVal; return m; }
+        // The 32 layer names, as the host sets them (unnamed layers are null).
+        static readonly string[] names = new string[32];
 
         /// <summary>Host helper (Unity's Tags and Layers settings): names a user layer.</summary>
         public static void SetLayerName(int layer, string name)
         {
             if (layer < 0 || layer > 31) throw new ArgumentOutOfRangeException(nameof(layer));
-            names[layer] = name ?? "";
-        }
-
-        public static string LayerToName(int layer)
-        {
-            return layer < 0 || layer > 31 ? "" : names[layer];
+            names[layer] = name;
         }
 
         public static int NameToLayer(string layerName)

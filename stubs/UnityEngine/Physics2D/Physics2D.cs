@@ -9,20 +9,11 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
         public float distance { get; internal set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
-
-        // True when the ray hit something.
-        public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
 
     public static class Physics2D
     {
-        public const int IgnoreRaycastLayer = 1 << 2;
-        public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
-
         // Unity's -9.81 m/s^2 at its default 100 pixels per unit: this world is measured in pixels.
         public static Vector2 gravity = new Vector2(0, -981f);
 
@@ -44,8 +35,7 @@ namespace UnityEngine
 
         /// <summary>All colliders on masked layers that the ray meets within distance, nearest first.
         /// A ray starting inside a box hits it at distance 0 (Unity's queriesStartInColliders).</summary>
-        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity,
-            int layerMask = DefaultRaycastLayers)
+        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
             var hits = new List<RaycastHit2D>();
             float len = direction.magnitude;
@@ -58,7 +48,7 @@ namespace UnityEngine
                 if (ReferenceEquals(c.gameObject, null) || (layerMask & (1 << c.gameObject.layer)) == 0 || !Live(c)) continue;
                 c.GetWorldBox(out Vector2 min, out Vector2 max);
                 if (RayBox(origin, dir, min, max, out float t) && t <= distance)
-                    hits.Add(new RaycastHit2D { collider = c, point = origin + dir * t, distance = t });
+                    hits.Add(new RaycastHit2D { collider = c, distance = t });
             }
             return hits.OrderBy(h => h.distance).ToArray();
         }

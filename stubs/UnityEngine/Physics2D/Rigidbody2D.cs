@@ -3,8 +3,6 @@ using System;
 
 namespace UnityEngine
 {
-    public enum ForceMode2D { Force = 0, Impulse = 1 }
-
     public sealed class Rigidbody2D : Component
     {
         public float mass = 1;
@@ -14,14 +12,8 @@ namespace UnityEngine
         [NonSerialized] Vector2 vel;
         [NonSerialized] internal Vector2 pendingForce;
 
-        public Vector2 velocity { get { return vel; } set { vel = value; } }
-
-        /// <summary>Force is applied over the next physics step; Impulse changes velocity at once.</summary>
-        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
-        {
-            if (mode == ForceMode2D.Impulse) vel += force / mass;
-            else pendingForce += force;
-        }
+        /// <summary>The force is applied over the next physics step.</summary>
+        public void AddForce(Vector2 force) { pendingForce += force; }
 
         internal void Step(float dt)
         {

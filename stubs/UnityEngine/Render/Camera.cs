@@ -6,10 +6,8 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         /// <summary>Half the view's height in world units.</summary>
         public float orthographicSize = 5f;
-        public Color backgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
 
         // Settable here so the host can give the screen's size.
         public int pixelWidth = 1920;

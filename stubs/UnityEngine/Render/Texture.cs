@@ -1,21 +1,20 @@
 // Stand-in for UnityEngine's Texture, Texture2D and RenderTexture: pixels kept on the CPU as a
 // Color[] (row 0 is the bottom row, as in Unity); no GPU here.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, BGRA32 = 14, RGBAFloat = 20 }
+    public enum TextureFormat { ARGB32 }
 
-    public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, RGB565 = 4, ARGB4444 = 5, Default = 7, ARGBFloat = 11 }
+    public enum RenderTextureFormat { ARGB32 }
 
     public class Texture : Object
     {
         internal int w, h;
         internal Color[] pixels;
 
-        public virtual int width { get { return w; } set { throw new NotSupportedException("Can't set the width of this texture"); } }
-        public virtual int height { get { return h; } set { throw new NotSupportedException("Can't set the height of this texture"); } }
+        public int width { get { return w; } }
+        public int height { get { return h; } }
 
         /// <summary>The pixel buffer, made (transparent) when missing.</summary>
         internal Color[] Pixels()
@@ -36,36 +35,16 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        public TextureFormat format { get; private set; }
-
-        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height, textureFormat, mipChain, false) { }
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain, bool linear)
+        public Texture2D(int width, int height)
         {
             if (width < 0 || height < 0) throw new ArgumentException("Texture2D: width and height must not be negative");
-            w = width; h = height; format = textureFormat;
+            w = width; h = height;
             pixels = new Color[width * height]; // starts transparent
         }
 
-        public Color GetPixel(int x, int y) { return Sample(x, y); }
-
-        /// <summary>Out-of-range pixels are ignored.</summary>
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x < 0 || y < 0 || x >= w || y >= h) return;
-            Pixels()[y * w + x] = color;
-        }
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height) { }
 
         public Color[] GetPixels() { return (Color[])Pixels().Clone(); }
-
-        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
-        {
-            CheckBlock(x, y, blockWidth, blockHeight);
-            var result = new Color[blockWidth * blockHeight];
-            for (int j = 0; j < blockHeight; j++)
-                Array.Copy(Pixels(), (y + j) * w + x, result, j * blockWidth, blockWidth);
-            return result;
-        }
 
         /// <summary>Replaces all pixels; the array holds width*height colours, row by row from the bottom.</summary>
         public void SetPixels(Color[] colors)
@@ -75,26 +54,8 @@ namespace UnityEngine
             Array.Copy(colors, Pixels(), w * h);
         }
 
-        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
-        {
-            CheckBlock(x, y, blockWidth, blockHeight);
-            if (colors == null || colors.Length < blockWidth * blockHeight)
-                throw new ArgumentException("Texture2D.SetPixels: array size must be at least blockWidth*blockHeight");
-            for (int j = 0; j < blockHeight; j++)
-                Array.Copy(colors, j * blockWidth, Pixels(), (y + j) * w + x, blockWidth);
-        }
-
-        void CheckBlock(int x, int y, int bw, int bh)
-        {
-            if (x < 0 || y < 0 || bw < 0 || bh < 0 || x + bw > w || y + bh > h)
-                throw new ArgumentException("Texture2D: block (" + x + ", " + y + ", " + bw + ", " + bh + ") is out of bounds of " + w + "x" + h);
-        }
-
         /// <summary>Uploads to the GPU in Unity; pixels here are already the ones that get drawn.</summary>
-        public void Apply() { Apply(true, false); }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable = false) { }
-
-        public void ReadPixels(Rect source, int destX, int destY) { ReadPixels(source, destX, destY, true); }
+        public void Apply() { }
 
         /// <summary>Copies a block of RenderTexture.active (bottom-left origin) into this texture at destX, destY.</summary>
         public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
@@ -121,49 +82,20 @@ namespace UnityEngine
 
     public class RenderTexture : Texture
     {
-        static readonly List<RenderTexture> freeTemporaries = new List<RenderTexture>();
-
-        public int depth { get; set; }
-        public RenderTextureFormat format { get; set; }
-
-        public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default) { }
-        public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
-        {
-            w = width; h = height; this.depth = depth; this.format = format;
-        }
-
-        public override int width { get { return w; } set { Release(); w = value; } }
-        public override int height { get { return h; } set { Release(); h = value; } }
+        RenderTexture(int width, int height) { w = width; h = height; }
 
         /// <summary>The current render target: what Graphics draws into and ReadPixels reads.</summary>
         public static RenderTexture active { get; set; }
 
-        /// <summary>Reuses a released temporary of the same size and format, else makes one.</summary>
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer = 0, RenderTextureFormat format = RenderTextureFormat.Default)
+        /// <summary>A new blank texture of that size (depth and format do not matter on the CPU).</summary>
+        public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format)
         {
-            for (int i = 0; i < freeTemporaries.Count; i++)
-            {
-                RenderTexture rt = freeTemporaries[i];
-                if (rt.w == width && rt.h == height && rt.depth == depthBuffer && rt.format == format)
-                {
-                    freeTemporaries.RemoveAt(i);
-                    return rt;
-                }
-            }
-            return new RenderTexture(width, height, depthBuffer, format) { name = "TempBuffer" };
+            return new RenderTexture(width, height);
         }
-
-        public static void ReleaseTemporary(RenderTexture temp)
-        {
-            if (temp != null && !freeTemporaries.Contains(temp)) freeTemporaries.Add(temp);
-        }
-
-        public bool IsCreated() { return pixels != null; }
-        public bool Create() { Pixels(); return true; }
 
         /// <summary>Frees the pixels; the texture is made again (blank) when next used.</summary>
         public void Release() { pixels = null; }
 
-        internal static void ResetState() { freeTemporaries.Clear(); active = null; }
+        internal static void ResetState() { active = null; }
     }
 }

@@ -55,12 +55,10 @@ public static class Build
     /// A button wired by a persistent call, as a prefab's button is: Instantiate copies it and points
     /// a target inside the copied hierarchy at the copy (listeners added as lambdas are not copied).
     /// </summary>
-    public static GameObject PBtn(string name, Transform parent, UnityEngine.Object target, string method, object arg = null)
+    public static GameObject PBtn(string name, Transform parent, UnityEngine.Object target, string method)
     {
         GameObject go = Img(name, parent);
-        var b = go.AddComponent<Button>();
-        if (arg == null) b.onClick.AddPersistentListener(target, method);
-        else b.onClick.AddPersistentListener(target, method, arg);
+        go.AddComponent<Button>().onClick.AddPersistentListener(target, method);
         go.AddComponent<ButtonScr>();
         return go;
     }

@@ -1,24 +1,15 @@
 // Stand-in for TextMesh Pro's text components (TMP_Text, TextMeshProUGUI, TextMeshPro): a
 // graphic holding a string.
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
 namespace TMPro
 {
-    public abstract class TMP_Text : MaskableGraphic
+    public abstract class TMP_Text : Graphic
     {
         [SerializeField] protected string m_text = "";
 
-        public virtual string text
-        {
-            get { return m_text; }
-            set
-            {
-                if (value == null) value = "";
-                if (m_text != value) { m_text = value; SetVerticesDirty(); }
-            }
-        }
+        public virtual string text { get { return m_text; } set { m_text = value ?? ""; } }
     }
 
     public class TextMeshProUGUI : TMP_Text

@@ -10,18 +10,14 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     [Serializable]
     public class PersistentCall
     {
         public Object target;
         public string methodName;
-        public bool hasArgument;
-        public object argument; // string, int, float, bool or a UnityEngine.Object
     }
 
-    [Serializable]
     public abstract class UnityEventBase
     {
         [SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
@@ -38,8 +34,6 @@ namespace UnityEngine.Events
         }
 
         protected void AddCall(Delegate call) { if (call != null) Runtime().Add(call); }
-        protected void RemoveCall(Delegate call) { Runtime().Remove(call); }
-        public void RemoveAllListeners() { Runtime().Clear(); }
 
         /// <summary>For the host: wires a call as the inspector would (method name on a target object).</summary>
         public void AddPersistentListener(Object target, string methodName)
@@ -48,43 +42,20 @@ namespace UnityEngine.Events
             m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
         }
 
-        /// <summary>For the host: as above, with a fixed argument (string, int, float, bool or Object).</summary>
-        public void AddPersistentListener(Object target, string methodName, object argument)
-        {
-            AddPersistentListener(target, methodName);
-            PersistentCall c = m_PersistentCalls[m_PersistentCalls.Count - 1];
-            c.hasArgument = true;
-            c.argument = argument;
-        }
-
         /// <summary>For the host: a persistent call from a method of a UnityEngine.Object, e.g. AddPersistentListener(ws.WindowDestroy).</summary>
-        public void AddPersistentListener(UnityAction call) { AddPersistentListener(TargetOf(call), call.Method.Name); }
-
-        /// <summary>For the host: as above, with a fixed argument, e.g. AddPersistentListener&lt;string&gt;(rate.ClickStar, "5").</summary>
-        public void AddPersistentListener<TArg>(UnityAction<TArg> call, TArg argument) { AddPersistentListener(TargetOf(call), call.Method.Name, argument); }
-
-        static Object TargetOf(Delegate call)
+        public void AddPersistentListener(UnityAction call)
         {
             if (call == null || !(call.Target is Object o) || !call.Method.DeclaringType.IsInstanceOfType(o))
                 throw new ArgumentException("A persistent listener must be a method of a UnityEngine.Object, not a lambda");
-            return o;
+            AddPersistentListener(o, call.Method.Name);
         }
 
-        public int GetPersistentEventCount() { return m_PersistentCalls.Count; }
-        public Object GetPersistentTarget(int index) { return m_PersistentCalls[index].target; }
-        public string GetPersistentMethodName(int index) { return m_PersistentCalls[index].methodName; }
-
-        static MethodInfo FindMethod(Type type, string name, int argCount, Type argType)
+        // The method without parameters of that name, looked up from the type through its bases.
+        static MethodInfo FindMethod(Type type, string name)
         {
             for (Type t = type; t != null; t = t.BaseType)
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (m.Name != name) continue;
-                    ParameterInfo[] ps = m.GetParameters();
-                    if (ps.Length != argCount) continue;
-                    if (argCount == 1 && argType != null && !ps[0].ParameterType.IsAssignableFrom(argType)) continue;
-                    return m;
-                }
+                    if (m.Name == name && m.GetParameters().Length == 0) return m;
             return null;
         }
 
@@ -97,22 +68,9 @@ namespace UnityEngine.Events
             foreach (PersistentCall c in m_PersistentCalls.ToArray())
             {
                 if (c.target == null) continue;
-                MethodInfo m;
-                object[] callArgs;
-                if (c.hasArgument)
-                {
-                    m = FindMethod(c.target.GetType(), c.methodName, 1, c.argument?.GetType());
-                    callArgs = new[] { c.argument };
-                }
-                else
-                {
-                    // A dynamic call takes the event's argument; otherwise no argument.
-                    m = args.Length == 1 ? FindMethod(c.target.GetType(), c.methodName, 1, args[0]?.GetType()) : null;
-                    callArgs = args;
-                    if (m == null) { m = FindMethod(c.target.GetType(), c.methodName, 0, null); callArgs = null; }
-                }
+                MethodInfo m = FindMethod(c.target.GetType(), c.methodName);
                 if (m == null) throw new MissingMethodException(c.target.GetType().Name, c.methodName);
-                m.Invoke(c.target, callArgs);
+                m.Invoke(c.target, null);
             }
             foreach (Delegate d in Runtime().ToArray())
             {
@@ -127,11 +85,9 @@ namespace UnityEngine.Events
         }
     }
 
-    [Serializable]
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { AddCall(call); }
-        public void RemoveListener(UnityAction call) { RemoveCall(call); }
 
         /// <summary>Calls every listener; an exception stops the rest and goes to the caller.</summary>
         public void Invoke()
@@ -141,11 +97,9 @@ namespace UnityEngine.Events
         }
     }
 
-    [Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { AddCall(call); }
-        public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
 
         public void Invoke(T0 arg0)
         {

@@ -16,7 +16,6 @@ public class AdmobMediator : MonoBehaviour {
 
 	void Start () {
 		RewardVideo = RewardBasedVideoAd.Instance;
-		RewardVideo.OnAdLoaded += HandleAdLoaded;
 		RewardVideo.OnAdRewarded += HandleAdRewarded;
 		RewardVideo.OnAdClosed += HandleAdClosed;
 		isSubscribed = true;
@@ -25,7 +24,6 @@ public class AdmobMediator : MonoBehaviour {
 
 	void OnDestroy () {
 		if(isSubscribed) {
-			RewardVideo.OnAdLoaded -= HandleAdLoaded;
 			RewardVideo.OnAdRewarded -= HandleAdRewarded;
 			RewardVideo.OnAdClosed -= HandleAdClosed;
 			isSubscribed = false;

@@ -9,7 +9,6 @@ namespace EazyTools.SoundManager
     {
         private class Playing
         {
-            public int id;
             public AudioClip clip;
             public float start;
             public bool loop;
@@ -17,44 +16,30 @@ namespace EazyTools.SoundManager
 
         private static readonly List<Playing> sounds = new List<Playing>();
         private static readonly List<Playing> music = new List<Playing>();
-        private static int nextId;
 
-        public static int PlaySound(AudioClip clip)
+        public static void PlaySound(AudioClip clip)
         {
-            return PlaySound(clip, 1f, false);
+            PlaySound(clip, 1f, false);
         }
 
-        public static int PlaySound(AudioClip clip, float volume)
+        /// <summary>Starts a one-shot sound (none for no clip). With ignoreDuplicates a clip that is
+        /// still playing is not started again.</summary>
+        public static void PlaySound(AudioClip clip, float volume, bool ignoreDuplicates)
         {
-            return PlaySound(clip, volume, false);
-        }
-
-        /// <summary>Starts a one-shot sound. With ignoreDuplicates a clip that is still playing is not
-        /// started again and the id of the playing one is returned. Returns -1 for no clip.</summary>
-        public static int PlaySound(AudioClip clip, float volume, bool ignoreDuplicates)
-        {
-            if (clip == null) return -1;
+            if (clip == null) return;
             Prune(sounds);
-            if (ignoreDuplicates)
-            {
-                Playing same = sounds.Find(p => p.clip == clip);
-                if (same != null) return same.id;
-            }
-            Playing s = Start(clip, false);
-            sounds.Add(s);
-            return s.id;
+            if (ignoreDuplicates && sounds.Exists(p => p.clip == clip)) return;
+            sounds.Add(Start(clip, false));
         }
 
         /// <summary>Starts a music track and prints one line naming it. Volume changes nothing (nothing is
         /// heard); music is kept across scene loads whatever persist says (the game always passes true).</summary>
-        public static int PlayMusic(AudioClip clip, float volume, bool loop, bool persist)
+        public static void PlayMusic(AudioClip clip, float volume, bool loop, bool persist)
         {
-            if (clip == null) return -1;
+            if (clip == null) return;
             Prune(music);
-            Playing m = Start(clip, loop);
-            music.Add(m);
+            music.Add(Start(clip, loop));
             Console.WriteLine("Music: " + clip.name);
-            return m.id;
         }
 
         public static void StopAllMusic()
@@ -78,12 +63,11 @@ namespace EazyTools.SoundManager
         {
             sounds.Clear();
             music.Clear();
-            nextId = 0;
         }
 
         private static Playing Start(AudioClip clip, bool loop)
         {
-            return new Playing { id = nextId++, clip = clip, start = Time.time, loop = loop };
+            return new Playing { clip = clip, start = Time.time, loop = loop };
         }
 
         // A clip plays until its length has passed in game time; looped ones play until stopped.

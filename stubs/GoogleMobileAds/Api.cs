@@ -16,80 +16,41 @@ namespace GoogleMobileAds.Api
 
     public class AdSize
     {
-        public static readonly AdSize Banner = new AdSize(320, 50);
-
-        public AdSize(int width, int height) { Width = width; Height = height; }
-
-        public int Width { get; private set; }
-        public int Height { get; private set; }
+        public static readonly AdSize Banner = new AdSize();
     }
 
     public enum AdPosition
     {
-        Top, Bottom, TopLeft, TopRight, BottomLeft, BottomRight, Center
+        Top
     }
 
-    public class AdFailedToLoadEventArgs : EventArgs
+    public class Reward
     {
-        public string Message { get; set; }
-    }
-
-    public class Reward : EventArgs
-    {
-        public string Type { get; set; }
-        public double Amount { get; set; }
     }
 
     /// <summary>A banner: loading always succeeds; it is shown once loaded unless hidden.</summary>
     public class BannerView
     {
+        private bool loaded;
         private bool visible = true;
-        private bool destroyed;
 
-        public BannerView(string adUnitId, AdSize adSize, AdPosition position)
-        {
-            AdUnitId = adUnitId;
-            Size = adSize;
-            Position = position;
-        }
-
-        public event EventHandler<EventArgs> OnAdLoaded;
-
-        public string AdUnitId { get; private set; }
-        public AdSize Size { get; private set; }
-        public AdPosition Position { get; private set; }
-        public bool IsLoaded { get; private set; }
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
 
         /// <summary>True while a loaded banner would be on screen.</summary>
-        public bool IsShown { get { return IsLoaded && visible && !destroyed; } }
+        public bool IsShown { get { return loaded && visible; } }
 
-        public void LoadAd(AdRequest request)
-        {
-            if (destroyed) return;
-            bool was = IsShown;
-            IsLoaded = true;
-            Report(was);
-            AdCallbacks.Raise(OnAdLoaded, this, EventArgs.Empty);
-        }
-
+        public void LoadAd(AdRequest request) { bool was = IsShown; loaded = true; Report(was); }
         public void Show() { bool was = IsShown; visible = true; Report(was); }
         public void Hide() { bool was = IsShown; visible = false; Report(was); }
 
         // Prints one line when the banner comes on screen or leaves it.
         void Report(bool was) { if (IsShown != was) Console.WriteLine(IsShown ? "Banner: shown" : "Banner: hidden"); }
-
-        public void Destroy()
-        {
-            destroyed = true;
-            IsLoaded = false;
-        }
     }
 
     /// <summary>
-    /// Rewarded video of the RewardBasedVideoAd era. LoadAd succeeds at once (OnAdLoaded comes at the
-    /// start of the next frame); Show plays nothing and at once raises OnAdOpening, OnAdStarted,
-    /// OnAdRewarded (1 "coins", the ad unit's reward; the game decides what it pays), OnAdCompleted
-    /// and OnAdClosed. After Show nothing is loaded until the next LoadAd.
+    /// Rewarded video of the RewardBasedVideoAd era. LoadAd succeeds at the start of the next frame;
+    /// Show plays nothing and at once raises OnAdRewarded (the game decides what a reward pays) and
+    /// OnAdClosed. After Show nothing is loaded until the next LoadAd.
     /// </summary>
     public class RewardBasedVideoAd
     {
@@ -108,12 +69,7 @@ namespace GoogleMobileAds.Api
             }
         }
 
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdOpening;
-        public event EventHandler<EventArgs> OnAdStarted;
         public event EventHandler<Reward> OnAdRewarded;
-        public event EventHandler<EventArgs> OnAdCompleted;
         public event EventHandler<EventArgs> OnAdClosed;
 
         public void LoadAd(AdRequest request, string adUnitId)
@@ -121,9 +77,7 @@ namespace GoogleMobileAds.Api
             int generation = ++loadGeneration;
             EngineHost.Post(() =>
             {
-                if (instance != this || generation != loadGeneration) return; // reset, or a newer load
-                loaded = true;
-                AdCallbacks.Raise(OnAdLoaded, this, EventArgs.Empty);
+                if (instance == this && generation == loadGeneration) loaded = true; // else reset, or a newer load
             });
         }
 
@@ -133,30 +87,24 @@ namespace GoogleMobileAds.Api
         {
             if (!loaded) return;
             loaded = false;
-            AdCallbacks.Raise(OnAdOpening, this, EventArgs.Empty);
-            AdCallbacks.Raise(OnAdStarted, this, EventArgs.Empty);
-            AdCallbacks.Raise(OnAdRewarded, this, new Reward { Type = "coins", Amount = 1 });
-            AdCallbacks.Raise(OnAdCompleted, this, EventArgs.Empty);
-            AdCallbacks.Raise(OnAdClosed, this, EventArgs.Empty);
+            Raise(OnAdRewarded, new Reward());
+            Raise(OnAdClosed, EventArgs.Empty);
+        }
+
+        // Each handler runs on its own; what one throws is reported by the host.
+        private void Raise<T>(EventHandler<T> handlers, T args)
+        {
+            if (handlers == null) return;
+            foreach (Delegate d in handlers.GetInvocationList())
+            {
+                try { ((EventHandler<T>)d)(this, args); }
+                catch (Exception e) { EngineHost.ReportException(e); }
+            }
         }
 
         internal static void ResetState()
         {
             instance = null;
-        }
-    }
-
-    internal static class AdCallbacks
-    {
-        // Each handler runs on its own; what one throws is reported by the host.
-        public static void Raise<T>(EventHandler<T> handlers, object sender, T args)
-        {
-            if (handlers == null) return;
-            foreach (Delegate d in handlers.GetInvocationList())
-            {
-                try { ((EventHandler<T>)d)(sender, args); }
-                catch (Exception e) { EngineHost.ReportException(e); }
-            }
         }
     }
 }

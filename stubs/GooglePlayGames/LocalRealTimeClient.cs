@@ -84,7 +84,6 @@ namespace GooglePlayGames
             {
                 list.Add(room.self);
                 list.Add(room.peer);
-                list.Sort();
             }
             return list;
         }
@@ -92,15 +91,6 @@ namespace GooglePlayGames
         public Participant GetSelf()
         {
             return current == null ? null : current.self;
-        }
-
-        public Participant GetParticipant(string participantId)
-        {
-            Room room = current;
-            if (room == null) return null;
-            if (room.self.ParticipantId == participantId) return room.self;
-            if (room.peer != null && room.peer.ParticipantId == participantId) return room.peer;
-            return null;
         }
 
         public bool IsRoomConnected()
@@ -149,7 +139,7 @@ namespace GooglePlayGames
                 listener = listener,
                 mode = mode,
                 port = Port(),
-                self = new Participant("Player-" + id.Substring(0, 6), id, true)
+                self = new Participant(id)
             };
             current = room;
             Thread thread = new Thread(() => Run(room)) { IsBackground = true, Name = "PlayGames room" };
@@ -205,7 +195,7 @@ namespace GooglePlayGames
             Post(() =>
             {
                 if (!Live(room)) return;
-                room.peer = new Participant("Player-" + peerId.Substring(0, Math.Min(6, peerId.Length)), peerId, true);
+                room.peer = new Participant(peerId);
                 room.connected = true;
                 Call(() => room.listener.OnPeersConnected(new[] { peerId }));
                 if (Live(room)) Call(() => room.listener.OnRoomConnected(true));

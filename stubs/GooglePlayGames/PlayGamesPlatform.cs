@@ -1,5 +1,4 @@
 // Stand-in for Google Play Games' PlayGamesPlatform: only the real-time multiplayer client, which links two local programs over TCP.
-using GooglePlayGames.BasicApi;
 using GooglePlayGames.BasicApi.Multiplayer;
 
 namespace GooglePlayGames
@@ -9,20 +8,15 @@ namespace GooglePlayGames
         private static PlayGamesPlatform instance;
         private readonly LocalRealTimeClient realTime = new LocalRealTimeClient();
 
-        private PlayGamesPlatform(PlayGamesClientConfiguration configuration) { }
+        private PlayGamesPlatform() { }
 
         public static PlayGamesPlatform Instance
         {
             get
             {
-                if (instance == null) instance = new PlayGamesPlatform(PlayGamesClientConfiguration.DefaultConfiguration);
+                if (instance == null) instance = new PlayGamesPlatform();
                 return instance;
             }
-        }
-
-        public static void InitializeInstance(PlayGamesClientConfiguration configuration)
-        {
-            if (instance == null) instance = new PlayGamesPlatform(configuration);
         }
 
         /// <summary>Makes Play Games the active platform (here: just makes sure the instance exists).</summary>

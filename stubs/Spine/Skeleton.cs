@@ -5,33 +5,21 @@ namespace Spine
 {
     public class Skeleton
     {
-        private readonly SkeletonData data;
-        private Skin skin;
+        public Skeleton(SkeletonData data) { Data = data; }
 
-        public Skeleton(SkeletonData data)
-        {
-            if (data == null) throw new ArgumentNullException("data", "data cannot be null.");
-            this.data = data;
-        }
-
-        public SkeletonData Data { get { return data; } }
+        public SkeletonData Data { get; private set; }
 
         /// <summary>The skin set by SetSkin; null until one is set (the default skin is then used), as in Spine.</summary>
-        public Skin Skin { get { return skin; } set { SetSkin(value); } }
+        public Skin Skin { get; private set; }
 
         public bool FlipX;
         public float R = 1f, G = 1f, B = 1f, A = 1f;
 
         public void SetSkin(string skinName)
         {
-            Skin found = data.FindSkin(skinName);
+            Skin found = Data.FindSkin(skinName);
             if (found == null) throw new ArgumentException("Skin not found: " + skinName, "skinName");
-            SetSkin(found);
-        }
-
-        public void SetSkin(Skin newSkin)
-        {
-            skin = newSkin;
+            Skin = found;
         }
 
         /// <summary>Slots hold no state in this stand-in, so there is nothing to put back.</summary>

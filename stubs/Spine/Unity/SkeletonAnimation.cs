@@ -10,10 +10,10 @@ namespace Spine.Unity
         public string initialSkinName;
         public float timeScale = 1f;
         public bool loop;
-        [SerializeField] protected string _animationName; // animation started on track 0 by Initialize
+        public string AnimationName; // animation started on track 0 by Initialize
 
         // Runtime state: each copy made by Instantiate builds its own.
-        [NonSerialized] public bool valid;
+        [NonSerialized] private bool valid;
         [NonSerialized] private Skeleton skeleton;
         [NonSerialized] private Spine.AnimationState state;
 
@@ -27,28 +27,8 @@ namespace Spine.Unity
             get { Initialize(false); return state; }
         }
 
-        public SkeletonDataAsset SkeletonDataAsset { get { return skeletonDataAsset; } }
-
-        /// <summary>Name of the animation on track 0; setting it plays that animation with the loop field.</summary>
-        public string AnimationName
-        {
-            get
-            {
-                if (!valid) return _animationName;
-                TrackEntry entry = state.GetCurrent(0);
-                return entry == null ? null : entry.Animation.Name;
-            }
-            set
-            {
-                _animationName = value;
-                if (!valid) return;
-                if (string.IsNullOrEmpty(value)) state.ClearTrack(0);
-                else state.SetAnimation(0, value, loop);
-            }
-        }
-
         /// <summary>Builds skeleton and animation state from the asset (again when overwrite is set).
-        /// Applies initialSkinName (other than "default") and the starting animation.</summary>
+        /// Applies initialSkinName and the starting animation.</summary>
         public virtual void Initialize(bool overwrite)
         {
             if (valid && !overwrite) return;
@@ -56,28 +36,18 @@ namespace Spine.Unity
             skeleton = null;
             state = null;
             if (skeletonDataAsset == null) return;
-            SkeletonData data = skeletonDataAsset.GetSkeletonData(false);
-            if (data == null) return;
-
-            // Spine draws through the object's MeshRenderer (sorting order lives there).
-            if (GetComponent<MeshRenderer>() == null) gameObject.AddComponent<MeshRenderer>();
+            SkeletonData data = skeletonDataAsset.GetSkeletonData();
 
             skeleton = new Skeleton(data);
-            if (!string.IsNullOrEmpty(initialSkinName) && initialSkinName != "default")
+            if (!string.IsNullOrEmpty(initialSkinName))
                 skeleton.SetSkin(initialSkinName);
-            state = new Spine.AnimationState(new AnimationStateData(data));
+            state = new Spine.AnimationState(data);
             valid = true;
-            if (!string.IsNullOrEmpty(_animationName))
-                state.SetAnimation(0, _animationName, loop);
+            if (!string.IsNullOrEmpty(AnimationName))
+                state.SetAnimation(0, AnimationName, loop);
         }
 
-        /// <summary>Empties the animation tracks (used before swapping the asset and re-initializing).</summary>
-        public virtual void ClearState()
-        {
-            if (state != null) state.ClearTracks();
-        }
-
-        /// <summary>Advances by Time.deltaTime * timeScale (the state applies its own TimeScale).</summary>
+        /// <summary>Advances by Time.deltaTime * timeScale.</summary>
         void Update()
         {
             Initialize(false);

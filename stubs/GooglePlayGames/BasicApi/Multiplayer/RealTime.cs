@@ -1,5 +1,4 @@
 // Stand-in for Google Play Games' real-time multiplayer API (GooglePlayGames.BasicApi.Multiplayer): listener, client interface and participants.
-using System;
 using System.Collections.Generic;
 
 namespace GooglePlayGames.BasicApi.Multiplayer
@@ -24,58 +23,29 @@ namespace GooglePlayGames.BasicApi.Multiplayer
         void SendMessageToAll(bool reliable, byte[] data);
         List<Participant> GetConnectedParticipants();
         Participant GetSelf();
-        Participant GetParticipant(string participantId);
         void LeaveRoom();
         bool IsRoomConnected();
     }
 
     /// <summary>
-    /// A player in a room. Equality, order and hash code come from the participant id; the hash is a
-    /// fixed function of the id (FNV-1a), so two programs give the same player the same code.
+    /// A player in a room. The hash code is a fixed function of the participant id (FNV-1a), so two
+    /// programs give the same player the same code.
     /// </summary>
-    public class Participant : IComparable<Participant>
+    public class Participant
     {
-        private readonly string displayName;
-        private readonly string participantId;
-        private readonly bool connectedToRoom;
+        internal Participant(string participantId) { ParticipantId = participantId; }
 
-        internal Participant(string displayName, string participantId, bool connectedToRoom)
-        {
-            this.displayName = displayName;
-            this.participantId = participantId;
-            this.connectedToRoom = connectedToRoom;
-        }
-
-        public string DisplayName { get { return displayName; } }
-        public string ParticipantId { get { return participantId; } }
-        public bool IsConnectedToRoom { get { return connectedToRoom; } }
-
-        public int CompareTo(Participant other)
-        {
-            return string.CompareOrdinal(participantId, other == null ? null : other.participantId);
-        }
-
-        public override bool Equals(object obj)
-        {
-            Participant other = obj as Participant;
-            return other != null && other.participantId == participantId;
-        }
+        public string ParticipantId { get; private set; }
 
         public override int GetHashCode()
         {
-            if (participantId == null) return 0;
             uint h = 2166136261;
-            foreach (char c in participantId)
+            foreach (char c in ParticipantId)
             {
                 h ^= c;
                 h *= 16777619;
             }
             return unchecked((int)h);
-        }
-
-        public override string ToString()
-        {
-            return "[Participant: '" + displayName + "' (id " + participantId + ")]";
         }
     }
 }

@@ -182,7 +182,7 @@ public class CoopTests
             ZombieBScr z = mirrors.Single(o => o.GetComponent<IDScr>().ID == w.Item1);
             Assert.Equal((w.TypeZombie, w.ScinIndex, w.Cost), (z.TypeZombie, z.ScinIndex, z.Cost));
             Assert.Equal(z.RandomScins[w.ScinIndex], UniScrs.GetSkin(z.gameObject));
-            Assert.Equal(w.Item1.ToString(), z.transform.Find("IDTx").GetComponent<TMPro.TMP_Text>().text);
+            Assert.Equal(w.Item1.ToString(), z.transform.Cast<Transform>().Single(t => t.name == "IDTx").GetComponent<TMPro.TMP_Text>().text);
             Near(w.position, z.gameObject);
         }
         GameObject mirror = Tagged("Items").Single();

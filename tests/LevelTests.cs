@@ -246,7 +246,7 @@ public class LevelTests
         Assert.Equal("0/0 False 0", World.Text("AmmoTx") + " " + hero.Reloading + " " + Count("Bullet(Clone)"));
         World.Click("ChangeWeaponBt");
         Assert.Equal("12/99", World.Text("AmmoTx"));
-        Until(() => (hero.Hp = 100) > 0 && Object.FindObjectsOfType<BulletScr>().Any(b => b.GetComponent<SpriteRenderer>().sprite == b.BulletsSprites[5]));
+        Until(() => (hero.Hp = 100) > 0 && Object.FindObjectsOfType(typeof(BulletScr)).Cast<BulletScr>().Any(b => b.GetComponent<SpriteRenderer>().sprite == b.BulletsSprites[5]));
         World.NoExceptions();
     }
 

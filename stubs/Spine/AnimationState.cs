@@ -35,7 +35,7 @@ namespace Spine
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
             Animation animation = data.FindAnimation(animationName);
-            if (animation == null) throw new ArgumentException("Animation not found: " + animationName, "animationName");
+            if (animation == null) throw new ArgumentException("SetAnimation: the skeleton has no animation " + animationName);
             while (tracks.Count <= trackIndex) tracks.Add(null);
             TrackEntry entry = new TrackEntry { animation = animation, trackIndex = trackIndex, loop = loop };
             tracks[trackIndex] = entry;

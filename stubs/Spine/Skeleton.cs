@@ -18,7 +18,7 @@ namespace Spine
         public void SetSkin(string skinName)
         {
             Skin found = Data.FindSkin(skinName);
-            if (found == null) throw new ArgumentException("Skin not found: " + skinName, "skinName");
+            if (found == null) throw new ArgumentException("SetSkin: the skeleton has no skin " + skinName);
             Skin = found;
         }
 

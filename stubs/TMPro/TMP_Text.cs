@@ -7,9 +7,9 @@ namespace TMPro
 {
     public abstract class TMP_Text : Graphic
     {
-        [SerializeField] protected string m_text = "";
+        [SerializeField] string content = "";
 
-        public virtual string text { get { return m_text; } set { m_text = value ?? ""; } }
+        public virtual string text { get { return content; } set { content = value ?? ""; } }
     }
 
     public class TextMeshProUGUI : TMP_Text

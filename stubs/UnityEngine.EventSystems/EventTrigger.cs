@@ -23,14 +23,14 @@ namespace UnityEngine.EventSystems
             public TriggerEvent callback = new TriggerEvent();
         }
 
-        [SerializeField] List<Entry> m_Delegates = new List<Entry>();
+        [SerializeField] List<Entry> entries = new List<Entry>();
 
-        public List<Entry> triggers { get { return m_Delegates; } }
+        public List<Entry> triggers { get { return entries; } }
 
         /// <summary>Invokes the callbacks of every entry for that event type.</summary>
         void Execute(EventTriggerType id, BaseEventData eventData)
         {
-            foreach (Entry e in m_Delegates.ToArray())
+            foreach (Entry e in entries.ToArray())
                 if (e.eventID == id && e.callback != null) e.callback.Invoke(eventData);
         }
 

@@ -20,17 +20,17 @@ namespace UnityEngine.Events
 
     public abstract class UnityEventBase
     {
-        [SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
-        [NonSerialized] List<Delegate> m_Runtime = new List<Delegate>();
+        [SerializeField] List<PersistentCall> persistent = new List<PersistentCall>();
+        [NonSerialized] List<Delegate> runtime = new List<Delegate>();
         // A copy made by Instantiate still points here at its original: then it starts empty.
-        [NonSerialized] UnityEventBase m_Owner;
+        [NonSerialized] UnityEventBase owner;
 
-        protected UnityEventBase() { m_Owner = this; }
+        protected UnityEventBase() { owner = this; }
 
         List<Delegate> Runtime()
         {
-            if (!ReferenceEquals(m_Owner, this)) { m_Runtime = new List<Delegate>(); m_Owner = this; }
-            return m_Runtime;
+            if (!ReferenceEquals(owner, this)) { runtime = new List<Delegate>(); owner = this; }
+            return runtime;
         }
 
         protected void AddCall(Delegate call) { if (call != null) Runtime().Add(call); }
@@ -39,7 +39,7 @@ namespace UnityEngine.Events
         public void AddPersistentListener(Object target, string methodName)
         {
             if (target == null || string.IsNullOrEmpty(methodName)) throw new ArgumentException("AddPersistentListener: target and method name are needed");
-            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
+            persistent.Add(new PersistentCall { target = target, methodName = methodName });
         }
 
         /// <summary>For the host: a persistent call from a method of a UnityEngine.Object, e.g. AddPersistentListener(ws.WindowDestroy).</summary>
@@ -65,7 +65,7 @@ namespace UnityEngine.Events
         /// </summary>
         protected void InvokeAll(object[] args)
         {
-            foreach (PersistentCall c in m_PersistentCalls.ToArray())
+            foreach (PersistentCall c in persistent.ToArray())
             {
                 if (c.target == null) continue;
                 MethodInfo m = FindMethod(c.target.GetType(), c.methodName);

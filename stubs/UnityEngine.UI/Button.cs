@@ -10,18 +10,18 @@ namespace UnityEngine.UI
         [Serializable]
         public class ButtonClickedEvent : UnityEvent { }
 
-        [SerializeField] bool m_Interactable = true;
-        [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+        [SerializeField] bool canPress = true;
+        [SerializeField] ButtonClickedEvent clicked = new ButtonClickedEvent();
 
-        public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
+        public bool interactable { get { return canPress; } set { canPress = value; } }
 
-        public ButtonClickedEvent onClick { get { return m_OnClick; } }
+        public ButtonClickedEvent onClick { get { return clicked; } }
 
         /// <summary>Clicks the button: runs onClick unless inactive or not interactable. An exception is reported to EngineHost.</summary>
         public void Press()
         {
-            if (!isActiveAndEnabled || !m_Interactable) return;
-            try { m_OnClick.Invoke(); }
+            if (!isActiveAndEnabled || !canPress) return;
+            try { clicked.Invoke(); }
             catch (Exception e) { EngineHost.ReportException(e); }
         }
     }

@@ -9,9 +9,9 @@ namespace UnityEngine.UI
 
     public abstract class Graphic : MonoBehaviour
     {
-        [SerializeField] Color m_Color = Color.white;
+        [SerializeField] Color tint = Color.white;
 
-        public virtual Color color { get { return m_Color; } set { m_Color = value; } }
+        public virtual Color color { get { return tint; } set { tint = value; } }
 
         protected virtual void OnPopulateMesh(VertexHelper vh) { }
     }

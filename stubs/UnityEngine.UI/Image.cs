@@ -3,8 +3,8 @@ namespace UnityEngine.UI
 {
     public class Image : Graphic
     {
-        [SerializeField] Sprite m_Sprite;
+        [SerializeField] Sprite shown;
 
-        public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
+        public Sprite sprite { get { return shown; } set { shown = value; } }
     }
 }

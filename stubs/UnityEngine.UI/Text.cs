@@ -3,8 +3,8 @@ namespace UnityEngine.UI
 {
     public class Text : Graphic
     {
-        [SerializeField] string m_Text = "";
+        [SerializeField] string content = "";
 
-        public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
+        public virtual string text { get { return content; } set { content = value ?? ""; } }
     }
 }

@@ -10,7 +10,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfField = true;
         internal bool keepOnLoad;
-        internal bool awoken;
         readonly Transform tr;
 
         public string tag = "Untagged";
@@ -69,13 +68,6 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            if (name.Contains("/"))
-            {
-                string[] parts = name.Trim('/').Split('/');
-                GameObject root = EngineHost.Objects.FirstOrDefault(g => g.activeInHierarchy && g.tr.parent == null && g.name == parts[0]);
-                Transform t = root == null ? null : root.tr.Find(string.Join("/", parts.Skip(1)));
-                return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
-            }
             return EngineHost.Objects.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
         }
         public static GameObject[] FindGameObjectsWithTag(string tag)

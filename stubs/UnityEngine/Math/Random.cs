@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Random: a seeded System.Random (no Unity here).
-using System;
-
 namespace UnityEngine
 {
     public static class Random

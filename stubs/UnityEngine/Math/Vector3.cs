@@ -58,7 +58,7 @@ namespace UnityEngine
         public static float SignedAngle(Vector3 from, Vector3 to, Vector3 axis)
         {
             float lengths = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-            if (lengths < 1e-15f) return 0f;
+            if (lengths == 0f) return 0f;
             float cos = Mathf.Clamp(Dot(from, to) / lengths, -1f, 1f);
             float angle = (float)Math.Acos(cos) * Mathf.Rad2Deg;
             return angle * Mathf.Sign(Dot(axis, Cross(from, to)));
@@ -69,6 +69,6 @@ namespace UnityEngine
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 
-        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z); }
+        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##})", x, y, z); }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine's Input: axis values are whatever the host last set (the joystick
 // of this stand-in); an axis never set reads 0.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine

@@ -1,11 +1,10 @@
-// Stand-in for UnityEngine.Rigidbody2D: a point mass moved by Physics2D.Simulate (gravity, forces, velocity).
+// Stand-in for UnityEngine.Rigidbody2D: a point of mass 1 moved by Physics2D.Simulate (gravity, forces, velocity).
 using System;
 
 namespace UnityEngine
 {
     public sealed class Rigidbody2D : Component
     {
-        public float mass = 1;
         public float gravityScale = 1;
 
         // Runtime state: a copy made by Instantiate starts at rest, as in Unity.
@@ -17,7 +16,7 @@ namespace UnityEngine
 
         internal void Step(float dt)
         {
-            vel += (Physics2D.gravity * gravityScale + pendingForce / mass) * dt;
+            vel += (Physics2D.gravity * gravityScale + pendingForce) * dt;
             pendingForce = Vector2.zero;
             Vector3 p = transform.position;
             transform.position = new Vector3(p.x + vel.x * dt, p.y + vel.y * dt, p.z);

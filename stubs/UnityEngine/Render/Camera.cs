@@ -1,7 +1,5 @@
 // Stand-in for UnityEngine's Camera: an orthographic view whose pixel size the host sets
 // (nothing is rendered here).
-using System;
-
 namespace UnityEngine
 {
     public class Camera : Behaviour
@@ -16,22 +14,13 @@ namespace UnityEngine
         /// <summary>Width over height of the view.</summary>
         public float aspect { get { return pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f; } }
 
-        /// <summary>
-        /// The enabled camera on an active object tagged "MainCamera"; failing that, one on an active
-        /// object named "Main Camera".
-        /// </summary>
+        /// <summary>The enabled camera on an active object tagged "MainCamera".</summary>
         public static Camera main
         {
             get
             {
                 foreach (GameObject go in GameObject.FindGameObjectsWithTag("MainCamera"))
                 {
-                    Camera c = go.GetComponent<Camera>();
-                    if (c != null && c.enabled) return c;
-                }
-                foreach (GameObject go in EngineHost.AllObjects())
-                {
-                    if (go.name != "Main Camera" || !go.activeInHierarchy) continue;
                     Camera c = go.GetComponent<Camera>();
                     if (c != null && c.enabled) return c;
                 }

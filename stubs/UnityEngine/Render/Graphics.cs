@@ -15,7 +15,7 @@ namespace UnityEngine
 
         public static void PopMatrix()
         {
-            if (stack.Count == 0) { Debug.LogError("GL.PopMatrix: matrix stack empty"); return; }
+            if (stack.Count == 0) { Debug.LogError("GL.PopMatrix: nothing was pushed"); return; }
             matrix = stack.Pop();
         }
 
@@ -51,7 +51,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Draws texture over screenRect in GL's pixel-matrix coordinates, alpha-blended into the
-        /// active render texture. The texture's top row lies at screenRect.yMin, so with a y-down
+        /// active render texture. The texture's top row lies at screenRect.y, so with a y-down
         /// matrix such as LoadPixelMatrix(0, w, h, 0) it comes out upright.
         /// </summary>
         public static void DrawTexture(Rect screenRect, Texture texture)
@@ -66,7 +66,7 @@ namespace UnityEngine
             for (int j = 0; j < th; j++)
             {
                 float py = bottom + (j + 0.5f) / th * (top - bottom);
-                float v = (py - screenRect.y) / screenRect.height; // 0 at yMin
+                float v = (py - screenRect.y) / screenRect.height; // 0 at screenRect.y
                 if (v < 0f || v >= 1f) continue;
                 int ty = texture.height - 1 - (int)(v * texture.height);
                 for (int i = 0; i < tw; i++)

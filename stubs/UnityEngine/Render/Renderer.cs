@@ -6,14 +6,14 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        [SerializeField] bool m_Enabled = true;
-        [SerializeField] int m_SortingOrder;
-        [SerializeField] Material m_Material;
+        [SerializeField] bool isOn = true;
+        [SerializeField] int order;
+        [SerializeField] Material mat;
         // True once 'material' has given this renderer its own copy; copies start without one.
         [NonSerialized] bool materialIsInstance;
 
-        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-        public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
+        public bool enabled { get { return isOn; } set { isOn = value; } }
+        public int sortingOrder { get { return order; } set { order = value; } }
 
         /// <summary>This renderer's own material, made on first use (an Instantiate copy copies the original's).</summary>
         public Material material
@@ -22,10 +22,10 @@ namespace UnityEngine
             {
                 if (!materialIsInstance)
                 {
-                    m_Material = m_Material != null ? new Material(m_Material) : new Material();
+                    mat = mat != null ? new Material(mat) : new Material();
                     materialIsInstance = true;
                 }
-                return m_Material;
+                return mat;
             }
         }
     }

@@ -3,10 +3,10 @@ namespace UnityEngine
 {
     public class TextAsset : Object
     {
-        readonly string m_Text;
+        readonly string content;
 
-        public TextAsset(string text) { m_Text = text ?? ""; }
+        public TextAsset(string text) { content = text ?? ""; }
 
-        public string text { get { return m_Text; } }
+        public string text { get { return content; } }
     }
 }

@@ -68,7 +68,7 @@ namespace UnityEngine
             }
             int sx = (int)source.x, sy = (int)source.y, sw = (int)source.width, sh = (int)source.height;
             if (sx < 0 || sy < 0 || sx + sw > src.width || sy + sh > src.height)
-                Debug.LogError("Trying to read pixel out of bounds");
+                Debug.LogError("ReadPixels: the rectangle goes outside the render texture");
             Color[] from = src.Pixels(), to = Pixels();
             for (int j = 0; j < sh; j++)
             {

@@ -98,9 +98,10 @@ public class MenuTests
         var rate = World.Find("RateUsObj").GetComponent<RateUsScr>();
         foreach (int n in new[] { 4, 2 })
         {
-            World.Click("Star" + n);
+            Assert.True(Program.Click("Star" + n)); // as the host takes input: right after the frame that opened it
             for (int i = 0; i < 5; i++) Assert.Same(rate.StarImgs[i < n ? 1 : 0], rate.Stars[i].GetComponent<Image>().sprite);
         }
+        World.NoExceptions();
         World.Click("RateOkBt");
         Assert.Null(World.Find("RateUsObj"));
         Assert.Null(Application.LastOpenedURL);

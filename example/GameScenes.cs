@@ -56,16 +56,16 @@ public static class GameScenes
     {
         switch (type)
         {
-            case 1: return new Kind { Name = "Zombie", Type = 1, Hp = 3, Dmg = 1, DmgPower = 4, AttackDistance = 50, Speed = 3f, Cost = 2, Difficul = 1, Chance = 1, Skins = CommonSkins };
-            case 2: return new Kind { Name = "ZombieRunner", Type = 2, Hp = 2, Dmg = 1, DmgPower = 3, AttackDistance = 50, Speed = 5f, Cost = 2, Difficul = 1, Chance = 1 };
-            case 3: return new Kind { Name = "ZombieFat", Type = 3, Hp = 8, Dmg = 2, DmgPower = 8, AttackDistance = 60, Speed = 2f, Cost = 5, Difficul = 3, Chance = 1, AttackAnim = "Attack_Fat" };
-            case 4: return new Kind { Name = "ZombieCop", Type = 4, Hp = 5, Dmg = 1, DmgPower = 5, AttackDistance = 55, Speed = 3.5f, Cost = 4, Difficul = 2, Chance = 1, AttackAnim = "Attack2" };
-            case 8: return new Kind { Name = "ZombieBoomer", Type = 8, Hp = 4, Dmg = 1, DmgPower = 4, AttackDistance = 50, Speed = 2.5f, Cost = 4, Difficul = 3, Chance = 1 };
-            case 6: return new Kind { Name = "ZombieWoman", Type = 6, Hp = 4, Dmg = 1, DmgPower = 3, AttackDistance = 50, Speed = 3.5f, Cost = 2, Difficul = 1, Chance = 1, Skins = CommonSkins };
-            case 5: return new Kind { Name = "ZombieSoldier", Type = 5, Hp = 10, Dmg = 2, DmgPower = 5, AttackDistance = 55, Speed = 3f, Cost = 4, Difficul = 2, Chance = 1, AttackAnim = "Attack2" };
-            case 7: return new Kind { Name = "ZombieBig", Type = 7, Hp = 25, Dmg = 5, DmgPower = 10, AttackDistance = 65, Speed = 1.6f, Cost = 8, Difficul = 4, Chance = 1, AttackAnim = "Attack_Fat" };
-            case 9: return new Kind { Name = "ZombieDog", Type = 9, Hp = 2, Dmg = 1, DmgPower = 2, AttackDistance = 45, Speed = 6f, Cost = 1, Difficul = 1, Chance = 1 };
-            default: return new Kind { Name = "ZombieBoss", Type = 10, Hp = 60, Dmg = 6, DmgPower = 12, AttackDistance = 70, Speed = 1.4f, Cost = 20, Difficul = 8, Chance = 1, AttackAnim = "Attack_Fat" };
+            case 1: return new Kind { Name = "Zombie", Type = 1, Hp = 3, Dmg = 10, DmgPower = 4, AttackDistance = 50, Speed = 3f, Cost = 2, Difficul = 1, Chance = 1, Skins = CommonSkins };
+            case 2: return new Kind { Name = "ZombieRunner", Type = 2, Hp = 2, Dmg = 10, DmgPower = 3, AttackDistance = 50, Speed = 5f, Cost = 2, Difficul = 1, Chance = 1 };
+            case 3: return new Kind { Name = "ZombieFat", Type = 3, Hp = 8, Dmg = 20, DmgPower = 8, AttackDistance = 60, Speed = 2f, Cost = 5, Difficul = 3, Chance = 1, AttackAnim = "Attack_Fat" };
+            case 4: return new Kind { Name = "ZombieCop", Type = 4, Hp = 5, Dmg = 10, DmgPower = 5, AttackDistance = 55, Speed = 3.5f, Cost = 4, Difficul = 2, Chance = 1, AttackAnim = "Attack2" };
+            case 8: return new Kind { Name = "ZombieBoomer", Type = 8, Hp = 4, Dmg = 10, DmgPower = 4, AttackDistance = 50, Speed = 2.5f, Cost = 4, Difficul = 3, Chance = 1 };
+            case 6: return new Kind { Name = "ZombieWoman", Type = 6, Hp = 4, Dmg = 10, DmgPower = 3, AttackDistance = 50, Speed = 3.5f, Cost = 2, Difficul = 1, Chance = 1, Skins = CommonSkins };
+            case 5: return new Kind { Name = "ZombieSoldier", Type = 5, Hp = 10, Dmg = 20, DmgPower = 5, AttackDistance = 55, Speed = 3f, Cost = 4, Difficul = 2, Chance = 1, AttackAnim = "Attack2" };
+            case 7: return new Kind { Name = "ZombieBig", Type = 7, Hp = 25, Dmg = 50, DmgPower = 10, AttackDistance = 65, Speed = 1.6f, Cost = 8, Difficul = 4, Chance = 1, AttackAnim = "Attack_Fat" };
+            case 9: return new Kind { Name = "ZombieDog", Type = 9, Hp = 2, Dmg = 10, DmgPower = 2, AttackDistance = 45, Speed = 6f, Cost = 1, Difficul = 1, Chance = 1 };
+            default: return new Kind { Name = "ZombieBoss", Type = 10, Hp = 60, Dmg = 60, DmgPower = 12, AttackDistance = 70, Speed = 1.4f, Cost = 20, Difficul = 8, Chance = 1, AttackAnim = "Attack_Fat" };
         }
     }
 
@@ -244,7 +244,7 @@ public static class GameScenes
     }
 
     static readonly string[] ItemNames = { "Barricade", "Fence", "Robot", "Crate", "Barrel" };
-    static readonly float[] ItemHp = { 60, 100, 80, 40, 30 };
+    static readonly float[] ItemHp = { 150, 250, 200, 100, 75 }; // ItemScr.Hp goes to the guest as a byte
 
     /// <summary>Building i (TypeItem i + 1): ItemScr with damage sprites, IDScr, tag Items, solid box.</summary>
     static GameObject Item(int i, Transform holder)
@@ -386,7 +386,7 @@ public static class GameScenes
         hero.tag = "Heroes";
         hero.layer = HeroesLayer;
         var hs = hero.AddComponent<HeroScr>();
-        hs.WalkSpeed = 4; hs.MaxHp = 100; hs.Weapon = 1; hs.ReloadTime = 0.5f;
+        hs.WalkSpeed = 4; hs.MaxHp = 1000; hs.Weapon = 1; hs.ReloadTime = 0.5f;
         hs.newScin = HeroAsset("Hero2_SkeletonData");
         hs.Bullets = new[] { bullet };
         hs.Effects = effects;

@@ -37,7 +37,7 @@ public class LevelTests
             Axis("Horizontal2", Mathf.Sign(d.x) * Mathf.Min(Zs.Length, 1));
             Axis("Vertical", Mathf.Abs(d.y) < 20 ? 0 : d.y / 100);
             Axis("Horizontal", Zs.Length > 0 && Mathf.Abs(d.x) < 80 ? Mathf.Sign(1000 - h.x) : 0);
-            Hero.Hp = 100;
+            Hero.Hp = Hero.MaxHp;
             return done();
         });
         Axis("Horizontal2", 0);
@@ -45,9 +45,9 @@ public class LevelTests
     }
 
     [Fact]
-    public void WavesCountDownArmAndEndInAWinThatSaves()
+    public void WavesCountDownArmAndEndInAWinThatPaysTheLevelsMultiplierAndSaves()
     {
-        Play();
+        Play(true);
         GameManagerScr gm = Gm;
         World.Run(1);
         Assert.Equal("19", World.Text("WaveTx"));
@@ -61,11 +61,12 @@ public class LevelTests
         World.Run(0.1f);
         Assert.All(gm.SpawnPointsScr, p => Assert.True(p.ZombiesNow > 0));
         Fight(() => gm.isWin);
-        int kills = gm.KilledZombies, gems = kills / 30 + 100;
+        int kills = gm.KilledZombies, gems = kills / 30 * 2 + 100;
+        Assert.Equal(30, kills);
         World.Run(1.5f);
         Assert.InRange(int.Parse(World.Text("KillsTx")), 1, kills - 1);
         World.Run(4);
-        Assert.Equal(kills + " " + gems + " = 1", Tx("KillsTx", "GemsTx", "MultiplierTx"));
+        Assert.Equal(kills + " " + gems + " = 2 " + gems, Tx("KillsTx", "GemsTx", "MultiplierTx") + " " + World.G.Almazes);
         Assert.Contains("Almazes\t" + gems + "\n", File.ReadAllText(World.Prefs));
         World.NoExceptions();
     }
@@ -81,12 +82,12 @@ public class LevelTests
         Axis("Vertical", 1);
         World.Run(13);
         Assert.Equal(new Vector3(3000, -100, 2440), hero.transform.position + new Vector3(0, 0, cam.position.x));
-        hero.Hp = 40;
+        hero.Hp = 400;
         World.Run(0.1f);
         Assert.Equal(40, fill.sizeDelta.x);
         hero.Hp = 0;
         World.Run(0.1f);
-        Assert.Equal("Die 100 100 False", UniScrs.GetAnimName(hero.gameObject) + " " + hero.Hp + " " + fill.sizeDelta.x + " " + hero.isDie);
+        Assert.Equal("Die 1000 100 False", UniScrs.GetAnimName(hero.gameObject) + " " + hero.Hp + " " + fill.sizeDelta.x + " " + hero.isDie);
         Axis("Horizontal", -1);
         Axis("Vertical", -1);
         World.Run(18);
@@ -110,8 +111,8 @@ public class LevelTests
     public void ZombiesHitBleedOntoTheFloorAndDieForMoney()
     {
         Play();
-        Until(() => Hero.Hp < 100);
-        Assert.Equal(99, Hero.Hp);
+        Until(() => Hero.Hp < 1000);
+        Assert.Equal(990, Hero.Hp);
         Assert.Contains(Zs, g => UniScrs.GetAnimName(g) == "Attack");
         Axis("Horizontal2", 1);
         Until(() => Zs.Any(g => g.GetComponent<ZombieScr>().Hp < 3));
@@ -145,19 +146,6 @@ public class LevelTests
         int gems = 3 * 2 + Gm.CurrentWave;
         Assert.Equal("Die 0 95 " + gems + " = 2 = 1", UniScrs.GetAnimName(Hero.gameObject) + " " + Count("Bullet(Clone)") + " " + Tx("KillsTx", "GemsTx", "MultiplierTx", "WaveBonusTx"));
         Assert.Contains("Almazes\t" + gems + "\n", File.ReadAllText(World.Prefs));
-        World.NoExceptions();
-    }
-
-    [Fact]
-    public void WinPaysTheMultiplierItShows()
-    {
-        Play(true);
-        Gm.CurrentWave = 5;
-        Gm.KilledZombies = 95;
-        Fight(() => Gm.isWin);
-        int gems = Gm.KilledZombies / 30 * 2 + 100;
-        World.Run(5);
-        Assert.Equal(gems + " = 2 " + gems, Tx("GemsTx", "MultiplierTx") + " " + World.G.Almazes);
         World.NoExceptions();
     }
 
@@ -217,9 +205,9 @@ public class LevelTests
     {
         Play(false, 0, 1, 4, 5, 6, 7, 11, 12);
         HeroScr hero = Hero;
-        hero.Hp = 50;
+        hero.Hp = 500;
         World.Run(2);
-        Assert.Equal("6.8 4 80 400 75 51", hero.WalkSpeed + " " + World.G.BuyArray2[0] + " " + hero.WeaponAmmo[2] + " " + hero.WeaponAmmo[3] + " " + World.G.Money + " " + hero.Hp);
+        Assert.Equal("6.8 4 80 400 75 510", hero.WalkSpeed + " " + World.G.BuyArray2[0] + " " + hero.WeaponAmmo[2] + " " + hero.WeaponAmmo[3] + " " + World.G.Money + " " + hero.Hp);
         Spawn(0, 10, -225);
         Axis("Horizontal", 1);
         World.Run(0.05f);
@@ -255,20 +243,19 @@ public class LevelTests
     {
         Play();
         GameObject item = Object.Instantiate(Hero.ItemsToCreate[0], new Vector3(300, -225), Quaternion.identity), z = Spawn(0, 600, -225), far = Spawn(0, 2900, -225);
-        z.GetComponent<ZombieScr>().Dmg = 5;
         World.Run(6);
         Assert.InRange(z.transform.position.x, 0, 200);
         Assert.Equal("True False", z.GetComponent<MeshRenderer>().enabled + " " + far.GetComponent<MeshRenderer>().enabled);
-        foreach (float hit in new float[] { 5, 4, 3 })
+        foreach (float hit in new float[] { 10, 8, 7 })
         {
             float hp = Hero.Hp;
             Until(() => Hero.Hp < hp);
             Assert.Equal(hit, hp - Hero.Hp);
-            World.G.SpellsArray[hit == 5 ? 8 : 13] = 1;
+            World.G.SpellsArray[hit == 10 ? 8 : 13] = 1;
         }
         item.transform.position = (Hero.transform.position + z.transform.position) / 2;
         ItemScr it = item.GetComponent<ItemScr>();
-        string was = it.Hp - 5 + " " + Hero.Hp;
+        string was = it.Hp - 10 + " " + Hero.Hp;
         for (float h = it.Hp; it.Hp == h;) World.Run(1 / 60f);
         Assert.Equal(was, it.Hp + " " + Hero.Hp);
         World.NoExceptions();

@@ -195,21 +195,21 @@ public class ShopTests
             .Select(d => UniScrs.CreateObject(hero.ItemsToCreate[1], at + new Vector3(d.Item1, d.Item2), 0, false)).ToArray();
         World.Run(0.1f);
         var first = fences[0].GetComponent<ItemScr>();
-        foreach (var (hp, sprite) in new[] { (90f, 0), (50f, 1), (10f, 2) })
+        foreach (var (hp, sprite) in new[] { (225f, 0), (125f, 1), (25f, 2) })
         {
             first.Hp = hp;
             World.Run(0.05f);
             Assert.Same(first.DamageSprites[sprite], fences[0].GetComponent<SpriteRenderer>().sprite);
         }
-        first.Hp = 100;
+        first.Hp = 250;
 
         // Radius 200: 100 away takes ceil(0.75 * 20) = 15, the edge at least 1, beyond none.
         GameObject boomer = World.Find("SpawnPoint1").GetComponent<SpawnPointScr>().SpawnObjects[4].ObjToSpawn;
         UniScrs.CreateObject(boomer.GetComponent<ZombieScr>().DopObjs[0], at, 0, false);
         float shake = 0;
         for (int i = 0; i < 15; i++) { EngineHost.Frame(); shake = Mathf.Max(shake, Mathf.Abs(World.Find("Main Camera").transform.position.y)); }
-        Assert.Equal(new[] { 85f, 99f, 100f }, fences.Select(o => o.GetComponent<ItemScr>().Hp));
-        Assert.Equal(85, hero.Hp);
+        Assert.Equal(new[] { 235f, 249f, 250f }, fences.Select(o => o.GetComponent<ItemScr>().Hp));
+        Assert.Equal(985, hero.Hp);
         Assert.True(hero.DmgPowerGet.x > 0 && Hero.position.x > at.x + 100);
         Assert.True(shake > 0);
         Assert.True(Sound.isSoundPlaying(World.G.Sounds[9]));

@@ -131,9 +131,7 @@ namespace UnityEngine
             }
             scripts.RemoveAll(s => s.destroyed);
             var now = scripts.ToList();
-            // Scripts switched on or made during a Start get theirs in the same pass, before any input.
-            for (var todo = now; todo.Count > 0; todo = scripts.Where(s => !s.started && s.awoken && Live(s)).ToList())
-                foreach (var mb in todo) if (!mb.started && mb.awoken && Live(mb)) { mb.started = true; Call(mb, "Start", null); }
+            StartPending();
             Physics2D.Simulate(Time.deltaTime);
             foreach (var mb in now) if (mb.started && Live(mb)) Call(mb, "FixedUpdate", null);
             foreach (var mb in now) if (mb.started && Live(mb)) Call(mb, "Update", null);
@@ -153,6 +151,14 @@ namespace UnityEngine
                 toDestroy.Remove(o);
                 if (!o.destroyed) DestroyNow(o);
             }
+            StartPending(); // a loaded scene's scripts start before the host's input comes
+        }
+
+        // Scripts switched on or made during a Start get theirs in the same pass.
+        static void StartPending()
+        {
+            for (List<MonoBehaviour> todo; (todo = scripts.Where(s => !s.started && s.awoken && Live(s)).ToList()).Count > 0;)
+                foreach (var mb in todo) if (!mb.started && Live(mb)) { mb.started = true; Call(mb, "Start", null); }
         }
 
         /// <summary>Runs frames for that much game time.</summary>

@@ -12,22 +12,12 @@ public class AdmobMediator : MonoBehaviour {
 
 	RewardBasedVideoAd RewardVideo;
 	int Rewards;// earned rewards not yet paid
-	bool isSubscribed;
 
 	void Start () {
 		RewardVideo = RewardBasedVideoAd.Instance;
 		RewardVideo.OnAdRewarded += HandleAdRewarded;
 		RewardVideo.OnAdClosed += HandleAdClosed;
-		isSubscribed = true;
 		RequestVideo();
-	}
-
-	void OnDestroy () {
-		if(isSubscribed) {
-			RewardVideo.OnAdRewarded -= HandleAdRewarded;
-			RewardVideo.OnAdClosed -= HandleAdClosed;
-			isSubscribed = false;
-		}
 	}
 
 	void RequestVideo() {
@@ -52,9 +42,6 @@ public class AdmobMediator : MonoBehaviour {
 			return true;
 		}
 		return false;
-	}
-
-	void HandleAdLoaded(object sender, EventArgs args) {
 	}
 
 	void HandleAdRewarded(object sender, Reward args) {

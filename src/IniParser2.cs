@@ -13,9 +13,6 @@ public class IniParser2 {
 	Dictionary<string, Dictionary<string, string>> Settings =
 		new Dictionary<string, Dictionary<string, string>>(StringComparer.OrdinalIgnoreCase);
 
-	public IniParser2() {
-	}
-
 	// Loads the Resources text asset of that name, e.g. new IniParser2("lang") reads lang.txt.
 	public IniParser2(string resourceName) {
 		Load(resourceName);

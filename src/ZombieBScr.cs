@@ -111,10 +111,7 @@ public class ZombieBScr : OverridableMonoBehaviour
         eventData = GetComponent<SkeletonAnimation>().Skeleton.Data.FindEvent("Attack");
         GetComponent<SkeletonAnimation>().AnimationState.Event += HandleAnimationStateEvent;
         
-        // Blood drops paint onto the scene's PaintTest layer, as ZombieScr finds it.
-        PaintTest _floor = FindObjectOfType<PaintTest>();
-        if (BloodFloor == null && _floor != null)
-            BloodFloor = _floor.transform;
+        BloodFloor = FindObjectOfType<PaintTest>().transform; // blood drops paint onto the scene's floor
         GameObject.Find("SpineOptimizerObj").GetComponent<SpineOptimize>().AddSpineObject(gameObject);
         Invoke("ZombieCry", Random.Range(5f, 30f));
         Invoke("StartPos", 1);

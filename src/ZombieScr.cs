@@ -53,31 +53,20 @@ public class ZombieScr : OverridableMonoBehaviour
         Moving = GetComponent<MovingAvoidObject>();
 
         // A random look from RandomScins; ScinIndex travels to the guest.
-        if (RandomScins != null && RandomScins.Length > 0)
+        if (RandomScins.Length > 0)
         {
             ScinIndex = Random.Range(0, RandomScins.Length);
             UniScrs.SetSkin(gameObject, RandomScins[ScinIndex]);
         }
 
         // Blood drops paint onto the scene's PaintTest layer.
-        if (BloodFloor == null)
-        {
-            PaintTest _floor = FindObjectOfType<PaintTest>();
-            if (_floor != null)
-            {
-                BloodFloor = _floor.transform;
-            }
-        }
+        BloodFloor = FindObjectOfType<PaintTest>().transform;
 
         eventData = GetComponent<SkeletonAnimation>().Skeleton.Data.FindEvent("Attack");
         GetComponent<SkeletonAnimation>().AnimationState.Event += HandleAnimationStateEvent;
         UniScrs.SetAnim(gameObject, IdleAnim, true, 1);
 
-        GameObject _optimizer = GameObject.Find("SpineOptimizerObj");
-        if (_optimizer != null)
-        {
-            _optimizer.GetComponent<SpineOptimize>().AddSpineObject(gameObject);
-        }
+        GameObject.Find("SpineOptimizerObj").GetComponent<SpineOptimize>().AddSpineObject(gameObject);
         Invoke("ZombieCry", Random.Range(5f, 30f));
     }
 
@@ -124,7 +113,7 @@ public class ZombieScr : OverridableMonoBehaviour
         }
 
         // Faces the target MovingAvoidObject walks to; the art faces right unflipped.
-        if (Moving != null && Moving.target != null && Moving.target.position.x != Me.position.x)
+        if (Moving.target.position.x != Me.position.x)
         {
             UniScrs.SetAnimFlipX(gameObject, Moving.target.position.x < Me.position.x);
         }
@@ -162,10 +151,7 @@ public class ZombieScr : OverridableMonoBehaviour
             case 1:
                 // Only type 1 and the default case copy the skin onto the corpse.
                 Trup = UniScrs.CreateObject(GeneralScr.ZombiesB[1], transform.position, 0, false);
-                if (RandomScins != null && ScinIndex < RandomScins.Length)
-                {
-                    UniScrs.SetSkin(Trup, RandomScins[ScinIndex]);
-                }
+                UniScrs.SetSkin(Trup, RandomScins[ScinIndex]);
                 break;
             case 2:
                 Trup = UniScrs.CreateObject(GeneralScr.ZombiesB[4], transform.position, 0, false);
@@ -236,9 +222,9 @@ public class ZombieScr : OverridableMonoBehaviour
                     }
                 }
             }
-            for (int i = 0; GeneralScr.FindedItems != null && i < GeneralScr.FindedItems.Length; i++)
+            for (int i = 0; i < GeneralScr.FindedItems.Length; i++)
             {
-                if (GeneralScr.FindedItems[i] != null && MinDistance > UniScrs.SqrtDistance2(Me.position, GeneralScr.FindedItems[i].transform.position))
+                if (MinDistance > UniScrs.SqrtDistance2(Me.position, GeneralScr.FindedItems[i].transform.position))
                 {
                     MinDistance = UniScrs.SqrtDistance2(Me.position, GeneralScr.FindedItems[i].transform.position);
                     ObjFinded = GeneralScr.FindedItems[i];

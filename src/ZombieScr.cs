@@ -149,7 +149,7 @@ public class ZombieScr : OverridableMonoBehaviour
         switch (TypeZombie)
         {
             case 1:
-                // Only type 1 and the default case copy the skin onto the corpse.
+                // Only type 1 copies the skin onto the corpse.
                 Trup = UniScrs.CreateObject(GeneralScr.ZombiesB[1], transform.position, 0, false);
                 UniScrs.SetSkin(Trup, RandomScins[ScinIndex]);
                 break;

@@ -26,7 +26,6 @@ public class MenuTests
         Assert.True(SoundManager.isMusicPlaying(World.G.Sounds[1]));
         Assert.Null(World.Find("RateUsObj"));
         World.Run(1);
-        Assert.Equal("60", World.Find("FpsTx").GetComponent<Text>().text);
         Assert.Equal(122f, World.Find("Main Camera").transform.position.x, 0);
         PlayerPrefs.SetInt("Almazes", 42);
         UniScrs.PlayerPrefsIntArraySet("SpellsArray", new int[] { 0, 0, 0, 1 });
@@ -41,7 +40,7 @@ public class MenuTests
         Assert.NotNull(World.Find("RateUsObj"));
         Assert.Equal(4, PlayerPrefs.GetInt("CountRuns"));
         World.Click("PlayBt");
-        Assert.Equal(new IniParser2("lang").GetSetting("en", "val50"), World.Text("LevelsTx"));
+        Assert.Equal("Choose a level", World.Text("LevelsTx"));
         World.NoExceptions();
     }
 

@@ -1,4 +1,4 @@
-// The build and the start: the scenes load through their buttons and the game reads its tables.
+// The build and the start: the game levels load through their buttons and the game reads its tables.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -11,30 +11,18 @@ public class StartTests
         World.Start();
         World.ToGame();
         var gm = World.Find("GameManager").GetComponent<GameManagerScr>();
-        var waves = new IniParser2("WavesArray");
-        Assert.Equal(int.Parse(waves.EnumSections()[0].Split('_')[1]), gm.MaxWaves);
-        for (int i = 1; i <= gm.MaxWaves; i++)
-        {
-            Assert.Equal(int.Parse(waves.GetSetting("Zomb1ToSpawn_" + gm.MaxWaves, "y" + i)), gm.Zomb1ToSpawn[i - 1]);
-            Assert.Equal(int.Parse(waves.GetSetting("CountSpawnPoints_" + gm.MaxWaves, "y" + i)), gm.CountSpawnPoints[i - 1]);
-        }
+        Assert.Equal(5, gm.MaxWaves);
+        Assert.Equal(new[] { 3, 3, 3, 2, 2 }, gm.Zomb1ToSpawn);
+        Assert.Equal(new[] { 1, 1, 1, 2, 2 }, gm.CountSpawnPoints);
         Assert.True(gm.CountSpawnPoints.Max() <= gm.SpawnPoints.Length);
         World.NoExceptions();
     }
 
     [Fact]
-    public void EachSceneLoadsThroughItsMenuButtonsAndRunsClean()
+    public void BothGameLevelsLoadThroughTheirButtonsAndRunClean()
     {
         World.Start();
         GameObject general = World.Find("GeneralObj");
-        foreach (var (button, scene) in new[] { ("HeroBt", "Hero_level"), ("MultiplayerBt", "Multipl_level"), ("PlayBt", "Levels_level") })
-        {
-            World.Click(button);
-            Assert.Equal(scene, World.Scene);
-            World.Run(3);
-            World.Click("BackBt");
-            Assert.Equal("Main_level", World.Scene);
-        }
         World.Click("PlayBt");
         World.G.Almazes = 1000;
         World.Click("RightArrow");

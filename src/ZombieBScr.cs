@@ -41,49 +41,35 @@ public class ZombieBScr : OverridableMonoBehaviour
 
     AudioClip CryClip;
 
+    /// <summary>The corpse prefab's index in GeneralScr.ZombiesB for each zombie type; ZombieScr dies into the same.</summary>
+    public static int CorpseIndex(byte type)
+    {
+        switch (type)
+        {
+            case 2: return 4;
+            case 3: return 6;
+            case 4: return 8;
+            case 5: return 10;
+            case 6: return 16;
+            case 7: return 18;
+            case 8: return 20;
+            case 9: return 22;
+            case 10: return 24;
+            default: return 1;
+        }
+    }
+
     /// <summary>
     /// Swaps the zombie for its corpse prefab, drops money, and pays out Cost; type 8 also spawns
     /// DopObjs[0].
     /// </summary>
     public void _Destroy()
     {
-        switch (TypeZombie)
+        Trup = UniScrs.CreateObject(GeneralScr.ZombiesB[CorpseIndex(TypeZombie)], transform.position, 0, false);
+        // Only type 1 copies the skin onto the corpse.
+        if (TypeZombie == 1)
         {
-            case 1:
-                // Only type 1 and the default case copy the skin onto the corpse.
-                Trup = UniScrs.CreateObject(GeneralScr.ZombiesB[1], transform.position, 0,false);
-                UniScrs.SetSkin(Trup, RandomScins[ScinIndex]);
-                break;
-            case 2:
-                Trup = UniScrs.CreateObject(GeneralScr.ZombiesB[4], transform.position, 0,false);
-                break;
-            case 3:
-                Trup = UniScrs.CreateObject(GeneralScr.ZombiesB[6], transform.position, 0, false);
-                break;
-            case 4:
-                Trup = UniScrs.CreateObject(GeneralScr.ZombiesB[8], transform.position, 0, false);
-                break;
-            case 5:
-                Trup = UniScrs.CreateObject(GeneralScr.ZombiesB[10], transform.position, 0, false);
-                break;
-            case 6:
-                Trup = UniScrs.CreateObject(GeneralScr.ZombiesB[16], transform.position, 0, false);
-                break;
-            case 7:
-                Trup = UniScrs.CreateObject(GeneralScr.ZombiesB[18], transform.position, 0, false);
-                break;
-            case 8:
-                Trup = UniScrs.CreateObject(GeneralScr.ZombiesB[20], transform.position, 0, false);
-                break;
-            case 9:
-                Trup = UniScrs.CreateObject(GeneralScr.ZombiesB[22], transform.position, 0, false);
-                break;
-            case 10:
-                Trup = UniScrs.CreateObject(GeneralScr.ZombiesB[24], transform.position, 0, false);
-                break;
-            default:
-                Trup = UniScrs.CreateObject(GeneralScr.ZombiesB[1], transform.position, 0, false);
-                break;
+            UniScrs.SetSkin(Trup, RandomScins[ScinIndex]);
         }
         if (Trup != null)
         {

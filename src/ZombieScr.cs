@@ -137,7 +137,7 @@ public class ZombieScr : OverridableMonoBehaviour
 
     /// <summary>
     /// Swaps the zombie for its corpse prefab, drops money, pays out Cost and counts the kill;
-    /// type 8 also spawns DopObjs[0]. Same corpses as ZombieBScr._Destroy.
+    /// type 8 also spawns DopObjs[0]. Corpses as ZombieBScr's (CorpseIndex).
     /// </summary>
     public void _Destroy()
     {
@@ -146,43 +146,11 @@ public class ZombieScr : OverridableMonoBehaviour
             return;
         }
         isDead = true;
-        switch (TypeZombie)
+        Trup = UniScrs.CreateObject(GeneralScr.ZombiesB[ZombieBScr.CorpseIndex(TypeZombie)], transform.position, 0, false);
+        // Only type 1 copies the skin onto the corpse.
+        if (TypeZombie == 1)
         {
-            case 1:
-                // Only type 1 copies the skin onto the corpse.
-                Trup = UniScrs.CreateObject(GeneralScr.ZombiesB[1], transform.position, 0, false);
-                UniScrs.SetSkin(Trup, RandomScins[ScinIndex]);
-                break;
-            case 2:
-                Trup = UniScrs.CreateObject(GeneralScr.ZombiesB[4], transform.position, 0, false);
-                break;
-            case 3:
-                Trup = UniScrs.CreateObject(GeneralScr.ZombiesB[6], transform.position, 0, false);
-                break;
-            case 4:
-                Trup = UniScrs.CreateObject(GeneralScr.ZombiesB[8], transform.position, 0, false);
-                break;
-            case 5:
-                Trup = UniScrs.CreateObject(GeneralScr.ZombiesB[10], transform.position, 0, false);
-                break;
-            case 6:
-                Trup = UniScrs.CreateObject(GeneralScr.ZombiesB[16], transform.position, 0, false);
-                break;
-            case 7:
-                Trup = UniScrs.CreateObject(GeneralScr.ZombiesB[18], transform.position, 0, false);
-                break;
-            case 8:
-                Trup = UniScrs.CreateObject(GeneralScr.ZombiesB[20], transform.position, 0, false);
-                break;
-            case 9:
-                Trup = UniScrs.CreateObject(GeneralScr.ZombiesB[22], transform.position, 0, false);
-                break;
-            case 10:
-                Trup = UniScrs.CreateObject(GeneralScr.ZombiesB[24], transform.position, 0, false);
-                break;
-            default:
-                Trup = UniScrs.CreateObject(GeneralScr.ZombiesB[1], transform.position, 0, false);
-                break;
+            UniScrs.SetSkin(Trup, RandomScins[ScinIndex]);
         }
         if (Trup != null)
         {

@@ -46,39 +46,28 @@ public class UpdateManager : MonoBehaviour {
 		}
 	}
 
-	void Update () {
+	// Calls one of the Me methods of every live item; only the first manager does it.
+	void CallAll(System.Action<OverridableMonoBehaviour> call) {
 		if(Instance != this) {
 			return;
 		}
 		DropDestroyed();
 		for(int i = 0; i < Items.Count; i++) {
 			if(IsLive(i)) {
-				Items[i].UpdateMe();
+				call(Items[i]);
 			}
 		}
+	}
+
+	void Update () {
+		CallAll(_item => _item.UpdateMe());
 	}
 
 	void FixedUpdate () {
-		if(Instance != this) {
-			return;
-		}
-		DropDestroyed();
-		for(int i = 0; i < Items.Count; i++) {
-			if(IsLive(i)) {
-				Items[i].FixedUpdateMe();
-			}
-		}
+		CallAll(_item => _item.FixedUpdateMe());
 	}
 
 	void LateUpdate () {
-		if(Instance != this) {
-			return;
-		}
-		DropDestroyed();
-		for(int i = 0; i < Items.Count; i++) {
-			if(IsLive(i)) {
-				Items[i].LateUpdateMe();
-			}
-		}
+		CallAll(_item => _item.LateUpdateMe());
 	}
 }

@@ -13,9 +13,7 @@ public class SpineOptimize : MonoBehaviour {
 	List<GameObject> SpineObjects = new List<GameObject>();
 
 	public void AddSpineObject(GameObject obj) {
-		if(obj != null && !SpineObjects.Contains(obj)) {
-			SpineObjects.Add(obj);
-		}
+		SpineObjects.Add(obj);
 	}
 
 	void LateUpdate () {
@@ -26,24 +24,14 @@ public class SpineOptimize : MonoBehaviour {
 		}
 
 		Camera _camera = Camera.main;
-		if(_camera == null) {
-			return;
-		}
 		// Half the view: height from orthographicSize, width from the aspect.
 		float _halfH = _camera.orthographicSize;
 		float _halfW = _halfH * _camera.aspect;
 		Vector3 _center = _camera.transform.position;
 
 		for(int i = 0; i < SpineObjects.Count; i++) {
-			MeshRenderer _renderer = SpineObjects[i].GetComponent<MeshRenderer>();
-			if(_renderer == null) {
-				continue;
-			}
 			Vector3 _pos = SpineObjects[i].transform.position;
-			bool _visible = Mathf.Abs(_pos.x - _center.x) <= _halfW + Margin && Mathf.Abs(_pos.y - _center.y) <= _halfH + Margin;
-			if(_renderer.enabled != _visible) {
-				_renderer.enabled = _visible;
-			}
+			SpineObjects[i].GetComponent<MeshRenderer>().enabled = Mathf.Abs(_pos.x - _center.x) <= _halfW + Margin && Mathf.Abs(_pos.y - _center.y) <= _halfH + Margin;
 		}
 	}
 }

@@ -629,11 +629,12 @@ public class GeneralScr : MonoBehaviour, RealTimeMultiplayerListener {
 
 	/// <summary>
 	/// Grants the end-of-game gems when a peer drops during play, by the same rule as in Update.
-	/// Setting isPaused blocks a second grant from this callback.
+	/// As in Update, an existing "WindowDisconnectObj(Clone)" means the gems were already granted.
 	/// </summary>
 	public void OnPeersDisconnected(string[] participantIds) {
 
-		if(SceneManager.GetActiveScene().name.Contains("Game_level") && !isPaused) {
+		if(SceneManager.GetActiveScene().name.Contains("Game_level") && !isPaused &&
+				GameObject.Find("WindowDisconnectObj(Clone)") == null) {
 			GameManagerScr _GameManagerScr = GameObject.Find("GameManager").GetComponent<GameManagerScr>();
 
 			GameObject _WindowDisconnectObj = UniScrs.CreateUIObject(DisconnectWindowObj, Vector3.zero, 0f, Vector3.zero);
@@ -694,11 +695,10 @@ public class GeneralScr : MonoBehaviour, RealTimeMultiplayerListener {
 					byte _ScinIndex = ReadPackage.ReadByte(); // Скин зомби
                GameObject _GameObject = null;
 
-               // Existing zombies are matched by ID and eased toward the sent position through
-               // target, not teleported.
-               if(FindedZombies.Length > i)
-                  _GameObject = GetObjectWithID(_ID, FindedZombies);
-               if(FindedZombies.Length > i && _GameObject != null) {
+               // Existing zombies are matched by ID wherever they stand in the list, and eased
+               // toward the sent position through target, not teleported.
+               _GameObject = GetObjectWithID(_ID, FindedZombies);
+               if(_GameObject != null) {
 
 						_Zombie_ZombieBScr = _GameObject.GetComponent<ZombieBScr>();
 
@@ -820,7 +820,7 @@ public class GeneralScr : MonoBehaviour, RealTimeMultiplayerListener {
                GameObject _GameObject = null;
                // An item is updated in place when its ID is already present. Otherwise it is
                // spawned from the type byte; unlisted types use ZombiesB[11].
-               if(FindedItems.Length > i && CheckID(_ID, FindedItems)) {
+               if(CheckID(_ID, FindedItems)) {
                   _GameObject = GetObjectWithID(_ID, FindedItems);
                   _GameObject.transform.position = GetCenterPosition(_x, _y); // Ровняем позицию
 							_GameObject.GetComponent<ItemScr>().Hp = _Hp;

@@ -35,7 +35,8 @@ public class HeroBScr : MonoBehaviour {
 		//Если сейчас стоит анимация покоя и он двигается, то установить анимацию передвежения
 		if (UniScrs.GetAnimName(gameObject) == "Stand" )
 		{
-            if ((target - transform.position).magnitude > 0)
+            // Easing never closes the gap exactly; positions arrive in whole units.
+            if ((target - transform.position).magnitude > 1f)
             {
 				UniScrs.SetAnim(gameObject, "Walk", true, 1f);
 

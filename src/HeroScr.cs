@@ -400,7 +400,8 @@ public class HeroScr : MonoBehaviour
 
     void Shoot()
     {
-        if (!isDie&&!Reloading&&CheckAmmo())
+        // The pause check comes before CheckAmmo, which spends a round.
+        if (!isDie&&!Reloading&&(_GeneralScr.isMultiplayer || !_GeneralScr.isPaused)&&CheckAmmo())
         {
             if (_GeneralScr.isMultiplayer || !_GeneralScr.isPaused)
             {

@@ -28,14 +28,14 @@ public class HpInObjectScr : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs on each enable, so with isCreate set, every re-enable spawns another bar; HpRect must
-    /// be set here before InitHp or SetHp run.
+    /// Runs on each enable; with isCreate set, the first enable spawns the bar and a re-enable keeps
+    /// it. HpRect must be set here before InitHp or SetHp run.
     /// </summary>
     private void OnEnable()
     {
         GameObject InstHp;
         if (isCreate) {
-            InstHp = Instantiate(HpObject, new Vector3(), new Quaternion());
+            InstHp = HpRect != null ? HpRect.gameObject : Instantiate(HpObject, new Vector3(), new Quaternion());
             InstHp.transform.SetParent(Parent);
         
         }

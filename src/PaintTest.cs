@@ -79,7 +79,8 @@ public class PaintTest : MonoBehaviour
 
         DrawsInTile = 0;
         // One column is processed per frame; once every column has had its turn, decals marked as
-        // drawn are removed and the sweep starts again.
+        // drawn are removed and the sweep starts again. Decals queued during the last sweep are
+        // marked here, so each is drawn over one whole sweep, into every column it covers.
         if (DrawsListIndex >= TileMap.GetLength(0))
         {
             DrawsListIndex = 0;
@@ -88,6 +89,10 @@ public class PaintTest : MonoBehaviour
                 if (DrawsList[i].isDelete)
                 {
                     DrawsList.RemoveAt(i);
+                }
+                else
+                {
+                    DrawsList[i] = new DrawnObject(DrawsList[i].TextureToDraw, DrawsList[i].PositionToDraw, true);
                 }
             }
         }
@@ -107,12 +112,11 @@ public class PaintTest : MonoBehaviour
 
             for (int i = 0; i < DrawsList.Count; i++)
             {
-                // Counts a decal for this column when its left or its right edge lies inside it; a
-                // decal wider than the column with both edges outside is skipped.
-                if ((DrawsList[i].PositionToDraw.x - (DrawsList[i].TextureToDraw.width / 2) > StartX + (DrawsListIndex  * TileWidth)
-                    && DrawsList[i].PositionToDraw.x - (DrawsList[i].TextureToDraw.width / 2) <= StartX + ((DrawsListIndex + 1) * TileWidth))
-                    || (DrawsList[i].PositionToDraw.x + (DrawsList[i].TextureToDraw.width / 2) > StartX + (DrawsListIndex * TileWidth)
-                    && DrawsList[i].PositionToDraw.x + (DrawsList[i].TextureToDraw.width / 2) <= StartX + ((DrawsListIndex + 1) * TileWidth)))
+                // Counts a marked decal for this column when it overlaps it: its left edge lies
+                // before the column's end and its right edge after the column's start.
+                if (DrawsList[i].isDelete
+                    && DrawsList[i].PositionToDraw.x - (DrawsList[i].TextureToDraw.width / 2) <= StartX + ((DrawsListIndex + 1) * TileWidth)
+                    && DrawsList[i].PositionToDraw.x + (DrawsList[i].TextureToDraw.width / 2) > StartX + (DrawsListIndex * TileWidth))
                 {
                     DrawsInTile++;
                     Graphics.DrawTexture(
@@ -121,9 +125,6 @@ public class PaintTest : MonoBehaviour
                                 DrawsList[i].TextureToDraw.width,
                                 DrawsList[i].TextureToDraw.height),
                                 DrawsList[i].TextureToDraw);
-                    // A decal is marked as drawn but stays in the list until the sweep wraps, so
-                    // one that spans two columns gets painted into both.
-                    DrawsList[i] = new DrawnObject(DrawsList[i].TextureToDraw, DrawsList[i].PositionToDraw, true);
                 }
             }
             if (DrawsInTile > 0)
@@ -135,7 +136,7 @@ public class PaintTest : MonoBehaviour
             }
             GL.PopMatrix();
             RenderTexture.active = null;
-            rt.Release();
+            RenderTexture.ReleaseTemporary(rt);
             
         }
         DrawsListIndex ++; 

@@ -10,9 +10,8 @@ public class PoletScr : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Side sets the lower limit of the random X force, so with Side = 1 the push is always to
-        // the right.
-        GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(150 * Side, 200), 100)*100);
+        // Side sets the direction of the random X force: 1 pushes right, -1 left.
+        GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(150, 200) * Side, 100)*100);
         _transform = transform;
         
     }

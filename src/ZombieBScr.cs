@@ -145,7 +145,8 @@ public class ZombieBScr : OverridableMonoBehaviour
         UniScrs.SetAnimFlipX(gameObject, isFlipX);
         if(UniScrs.GetAnimName(gameObject) == IdleAnim)
         {
-            if ((target - transform.position).magnitude > 0)
+            // Easing never closes the gap exactly; positions arrive in whole units.
+            if ((target - transform.position).magnitude > 1f)
             {
                 UniScrs.SetAnim(gameObject, WalkAnim, true, 1);
             }

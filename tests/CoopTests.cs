@@ -110,6 +110,9 @@ public class CoopTests
             guest.On("Main_level");
             Until(() => World.Find("WindowDisconnectObj(Clone)") != null);
             World.Run(2);
+            // The service's own word that the peer is gone comes after the window: nothing more.
+            World.G.OnPeersDisconnected(new[] { "peer" });
+            World.Run(0.1f);
         }
         GameObject[] c = Tagged("Windows").Single(o => o.name == "WindowDisconnectObj(Clone)").GetComponent<GetChilds>().Childs;
         Assert.Equal((95f, 7f, "= 4"), (c[0].GetComponent<CounterScr>().TargetNumber, c[1].GetComponent<CounterScr>().TargetNumber, World.Text("WaveBonusTx")));
@@ -160,6 +163,10 @@ public class CoopTests
         fromGuest.ForEach(Feed);
         Near(guestHero, World.Find("Hero2Obj(Clone)"));
         Assert.NotNull(World.Find("Bullet(Clone)"));
+        // The partner eases 30 units, fires and then stands: what easing leaves of the gap is no walk.
+        foreach (byte[] m in new[] { new byte[] { 3, 0x88, 0x13, 0x8F, 0x12, 1, 0, 255 }, new byte[] { 3, 0xA6, 0x13, 0x8F, 0x12, 1, 0, 255 }, new byte[] { 3, 0xA6, 0x13, 0x8F, 0x12, 1, 2, 255 } })
+        { Feed(m); World.Run(1); }
+        Assert.Equal("Stand", UniScrs.GetAnimName(World.Find("Hero2Obj(Clone)")));
         World.Run(25);
         var zombies = Tagged("Zombies").Select(z => z.GetComponent<ZombieScr>()).ToList();
         var item = World.Find("BarricadeItem(Clone)").GetComponent<ItemScr>();
@@ -174,7 +181,12 @@ public class CoopTests
 
         // The guest: the same zombies, building and partner; the wave labels; its blood; deaths; the win.
         Side(false);
-        for (int i = 0; i < 2; i++) { Feed(snap); World.Run(0.1f); }
+        // First the last zombie and the building alone, then all zombies and a new item ahead of
+        // the building: the known ones, now further down the lists, are not made twice.
+        int n = snap[7], items = 8 + 13 * n;
+        byte[] x = snap.Skip(items + 1).Take(8).ToArray(), y = new byte[] { 200, 0 }.Concat(x.Skip(2)).ToArray();
+        byte[] Snap(int from, params byte[][] its) => snap.Take(7).Append((byte)(n - from)).Concat(snap.Skip(8 + 13 * from).Take(13 * (n - from))).Append((byte)its.Length).Concat(its.SelectMany(i => i)).Append((byte)255).ToArray();
+        foreach (byte[] m in new[] { Snap(n - 1, x), Snap(0, y, x), snap, snap }) { Feed(m); World.Run(0.1f); }
         var mirrors = Tagged("Zombies").Select(o => o.GetComponent<ZombieBScr>()).ToList();
         Assert.Equal(want.Count, mirrors.Count);
         foreach (var w in want)
@@ -188,6 +200,14 @@ public class CoopTests
         GameObject mirror = Tagged("Items").Single();
         Assert.Equal(built, ((int)mirror.GetComponent<IDScr>().ID, mirror.GetComponent<ItemScr>().Hp));
         Near(hostHero, World.Find("Hero2Obj(Clone)"));
+        // The first zombie eases 16 units, attacks and then idles: what easing leaves is no walk.
+        byte[] moved = (byte[])snap.Clone();
+        moved[12] ^= 16;
+        byte[] attack = (byte[])moved.Clone();
+        attack[14] |= 2;
+        foreach (byte[] m in new[] { snap, moved, attack }) { Feed(m); World.Run(1.5f); }
+        ZombieBScr first = mirrors.Single(o => o.GetComponent<IDScr>().ID == snap[8] + snap[9] * 256);
+        Assert.Equal(first.IdleAnim, UniScrs.GetAnimName(first.gameObject));
         Feed(wave);
         World.Run(1.1f);
         Assert.Equal(("Wave 1", gm.SumZombies + "/" + gm.MaxSumZombies), (World.Text("WaveTx"), World.Text("ZombiesTx")));

@@ -128,6 +128,16 @@ public class LevelTests
         Assert.True(corpse != null);
         World.Run(0.2f);
         Assert.True(corpse == null);
+        // Decals on the edge of columns 2 and 3 (x 430), one queued at each step of the sweep, and
+        // one wider than column 3 (430..980): each lands whole.
+        PaintTest floor = World.Find("BloodFloor").GetComponent<PaintTest>();
+        Texture2D dot = new Texture2D(20, 2), wide = new Texture2D(700, 2);
+        dot.SetPixels(Enumerable.Repeat(Color.green, 40).ToArray());
+        wide.SetPixels(Enumerable.Repeat(Color.green, 1400).ToArray());
+        for (int i = 0; i < 8; i++) { floor.DrawDecal(new Vector3(430, i * 4 - 400), dot); EngineHost.Frame(); }
+        floor.DrawDecal(new Vector3(705, -360), wide);
+        World.Run(0.5f);
+        Assert.Equal(new[] { 310, 1260, 150 }, new[] { 2, 3, 4 }.Select(i => World.Find("TileObj(" + i + ",0)").GetComponent<SpriteRenderer>().sprite.texture.GetPixels().Count(c => c == Color.green)));
         World.NoExceptions();
     }
 

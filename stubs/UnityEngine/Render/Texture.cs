@@ -93,8 +93,8 @@ namespace UnityEngine
             return new RenderTexture(width, height);
         }
 
-        /// <summary>Frees the pixels; the texture is made again (blank) when next used.</summary>
-        public void Release() { pixels = null; }
+        /// <summary>Hands back a texture from GetTemporary: its pixels are freed (made again, blank, when next used).</summary>
+        public static void ReleaseTemporary(RenderTexture temp) { temp.pixels = null; }
 
         internal static void ResetState() { active = null; }
     }

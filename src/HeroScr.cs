@@ -400,10 +400,10 @@ public class HeroScr : MonoBehaviour
 
     void Shoot()
     {
-        // The pause check comes before CheckAmmo, which spends a round.
-        if (!isDie&&!Reloading&&(_GeneralScr.isMultiplayer || !_GeneralScr.isPaused)&&CheckAmmo())
+        if (!isDie&&!Reloading&&(_GeneralScr.isMultiplayer || !_GeneralScr.isPaused))
         {
-            if (_GeneralScr.isMultiplayer || !_GeneralScr.isPaused)
+            // CheckAmmo spends a round, so it runs only past the pause check.
+            if (CheckAmmo())
             {
                 UniScrs.SetAnim(gameObject, AnimName[Weapon - 1], false, 1f);
                 GameObject InstanceBullet = null;

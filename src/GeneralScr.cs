@@ -68,7 +68,6 @@ public class GeneralScr : MonoBehaviour, RealTimeMultiplayerListener {
 	public GameObject PlayerLeftObj;
 
 	bool isQuick;
-	int gggg;
 
 	private string RewardVideoId = "YOUR_REWARDED_AD_UNIT_ID";
     AdRequest request;
@@ -81,7 +80,7 @@ public class GeneralScr : MonoBehaviour, RealTimeMultiplayerListener {
 	private BannerView bannerView;
 
 	GameObject PlayBt;
-	bool ass;
+	bool isSnapshotAllowed;
 	ZombieScr FindedZombies_ZombieScr;
 	GameObject _LoaderObj;
 	string mess = string.Empty;
@@ -300,7 +299,7 @@ public class GeneralScr : MonoBehaviour, RealTimeMultiplayerListener {
 
 		// Allows one host snapshot to be applied per frame. The package 1 handler clears this flag
 		// and Update sets it again.
-		ass = true;
+		isSnapshotAllowed = true;
 		if(SceneManager.GetActiveScene().name == "Levels_level" && isMultiplayer) {
 
 		if(PlayBt.activeSelf) {
@@ -676,7 +675,7 @@ public class GeneralScr : MonoBehaviour, RealTimeMultiplayerListener {
       
       if(_Package == 1) { // 1 - Отображается одинаково на всех, но могут столкновения
          // Ignores a snapshot outside gameplay or when one has already been applied this frame.
-         if(SceneManager.GetActiveScene().name.Contains("Game_level") && ass) { ass = false;
+         if(SceneManager.GetActiveScene().name.Contains("Game_level") && isSnapshotAllowed) { isSnapshotAllowed = false;
             bool[] _BitArray = new bool[8];
             HeroRecieved();
             

@@ -2,7 +2,7 @@
 /// Builds one network message: StartPackage, the type byte and fields through AddBytes, then
 /// EndPackage, after which Array holds the finished bytes. A ushort goes low byte first. EndPackage
 /// closes the message with the end byte 255, which is why senders pass their ushorts through
-/// UniScrs.UShortIncreaseConflict(value, 255). Readers read the fields in the written order and
+/// UniScrs.UShortIncreaseConflict(value, EndByte). Readers read the fields in the written order and
 /// never need the end byte, since every message arrives whole.
 /// </summary>
 public class BluetoothWritePackage {

@@ -198,7 +198,7 @@ public class GameManagerScr : MonoBehaviour
             WritePackage.AddBytes((byte)SumZombies);
             WritePackage.AddBytes((byte)MaxSumZombies);
             WritePackage.AddBytes((byte)CurrentWave);
-            WritePackage.AddBytes(UniScrs.UShortIncreaseConflict((ushort)KilledZombies, 255));
+            WritePackage.AddBytes(UniScrs.UShortIncreaseConflict((ushort)KilledZombies, BluetoothWritePackage.EndByte));
             WritePackage.AddBytes(isWin?(byte)1:(byte)0);
             WritePackage.EndPackage();
             _GeneralScr.GoogleSendMess(WritePackage.Array,true);

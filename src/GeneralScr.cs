@@ -387,8 +387,8 @@ public class GeneralScr : MonoBehaviour, RealTimeMultiplayerListener {
             WritePackage.AddBytes((byte)3);
             // Positions are cast to ushort after subtracting CenterXY. Coordinates are sent as
             // offsets from CenterXY so they stay small and positive.
-            WritePackage.AddBytes(UniScrs.UShortIncreaseConflict((ushort)Hero1XY.x, 255));
-            WritePackage.AddBytes(UniScrs.UShortIncreaseConflict((ushort)Hero1XY.y, 255));
+            WritePackage.AddBytes(UniScrs.UShortIncreaseConflict((ushort)Hero1XY.x, BluetoothWritePackage.EndByte));
+            WritePackage.AddBytes(UniScrs.UShortIncreaseConflict((ushort)Hero1XY.y, BluetoothWritePackage.EndByte));
             WritePackage.AddBytes((byte)HeroObj.GetComponent<HeroScr>().Weapon);
             WritePackage.AddBytes(UniScrs.ConvertToByte(new System.Collections.BitArray( new bool[] {
                !HeroObj.GetComponent<HeroScr>().IsRight, // Направление персонажа
@@ -413,8 +413,8 @@ public class GeneralScr : MonoBehaviour, RealTimeMultiplayerListener {
             Hero1XY = new Vector2(HeroObj.transform.position.x, HeroObj.transform.position.y) - CenterXY;
 			WritePackage.StartPackage();
             WritePackage.AddBytes((byte)1);
-            WritePackage.AddBytes(UniScrs.UShortIncreaseConflict((ushort)Hero1XY.x, 255));
-            WritePackage.AddBytes(UniScrs.UShortIncreaseConflict((ushort)Hero1XY.y, 255));
+            WritePackage.AddBytes(UniScrs.UShortIncreaseConflict((ushort)Hero1XY.x, BluetoothWritePackage.EndByte));
+            WritePackage.AddBytes(UniScrs.UShortIncreaseConflict((ushort)Hero1XY.y, BluetoothWritePackage.EndByte));
             WritePackage.AddBytes((byte)HeroObj.GetComponent<HeroScr>().Weapon);
             WritePackage.AddBytes(UniScrs.ConvertToByte(new System.Collections.BitArray( new bool[] {
                !HeroObj.GetComponent<HeroScr>().IsRight, // Направление персонажа
@@ -462,8 +462,8 @@ public class GeneralScr : MonoBehaviour, RealTimeMultiplayerListener {
 					// consume fields in exactly this order.
 					WritePackage.AddBytes(FindedItems[i].GetComponent<IDScr>().ID);
 						WritePackage.AddBytes(FindedItems[i].GetComponent<ItemScr>().TypeItem);
-						WritePackage.AddBytes(UniScrs.UShortIncreaseConflict((ushort)SetCenterPosition(FindedItems[i].transform.position).x, 255)); //X
-						WritePackage.AddBytes(UniScrs.UShortIncreaseConflict((ushort)SetCenterPosition(FindedItems[i].transform.position).y, 255)); //Y
+						WritePackage.AddBytes(UniScrs.UShortIncreaseConflict((ushort)SetCenterPosition(FindedItems[i].transform.position).x, BluetoothWritePackage.EndByte)); //X
+						WritePackage.AddBytes(UniScrs.UShortIncreaseConflict((ushort)SetCenterPosition(FindedItems[i].transform.position).y, BluetoothWritePackage.EndByte)); //Y
 						WritePackage.AddBytes((byte)FindedItems[i].GetComponent<ItemScr>().Hp);
 				}
 

@@ -528,11 +528,11 @@ public class HeroScr : MonoBehaviour
                 if (_GeneralScr.isMultiplayer)
                 {
                     // Packet layout: type 2, weapon number, then the bullet's z angle as a ushort
-                    // passed through UShortIncreaseConflict with 255.
+                    // passed through UShortIncreaseConflict with EndByte.
                     WritePackage.StartPackage();
                     WritePackage.AddBytes((byte)2);
                     WritePackage.AddBytes((byte)(FakeWeapon));
-                    WritePackage.AddBytes(UniScrs.UShortIncreaseConflict(((ushort)InstanceBullet.transform.localRotation.eulerAngles.z),255));
+                    WritePackage.AddBytes(UniScrs.UShortIncreaseConflict(((ushort)InstanceBullet.transform.localRotation.eulerAngles.z), BluetoothWritePackage.EndByte));
                     WritePackage.EndPackage();
                     _GeneralScr.GoogleSendMess(WritePackage.Array, false);
                 }

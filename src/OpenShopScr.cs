@@ -58,14 +58,14 @@ public class OpenShopScr : MonoBehaviour
                 else//иначе посылает запрос на создание
             {
                 // Packet is byte 4, item type, then x and y relative to CenterXY as ushort through
-                // UShortIncreaseConflict with 255. Offsets outside 0..65535 do not survive the
+                // UShortIncreaseConflict with EndByte. Offsets outside 0..65535 do not survive the
                 // ushort cast.
                 ItemPos = SetCenterPosition(HeroObj.transform.GetChild(0).position);
                 WritePackage.StartPackage();
                 WritePackage.AddBytes((byte)4);
                 WritePackage.AddBytes((byte)FakeConstructIndex);
-                WritePackage.AddBytes(UniScrs.UShortIncreaseConflict((ushort)ItemPos.x,255));
-                WritePackage.AddBytes(UniScrs.UShortIncreaseConflict((ushort)ItemPos.y,255));
+                WritePackage.AddBytes(UniScrs.UShortIncreaseConflict((ushort)ItemPos.x, BluetoothWritePackage.EndByte));
+                WritePackage.AddBytes(UniScrs.UShortIncreaseConflict((ushort)ItemPos.y, BluetoothWritePackage.EndByte));
                 WritePackage.EndPackage();
                 GeneralObj.GetComponent<GeneralScr>().GoogleSendMess(WritePackage.Array, true);
             }

@@ -60,7 +60,7 @@ public class EnemyBoomScr : MonoBehaviour
 			
 			//Нанесение урона
             _GeneralScr.HeroObj.GetComponent<HeroScr>().Hp -=
-                (int)Mathf.Max(Mathf.Ceil((1 - (dist / SqrtDistance)) * Dmg), 1);
+                Mathf.Max(Mathf.Ceil((1 - (dist / SqrtDistance)) * Dmg), 1);
         }
 		
 		//Сотресение экрана

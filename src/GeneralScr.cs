@@ -668,15 +668,12 @@ public class GeneralScr : MonoBehaviour, RealTimeMultiplayerListener {
 	/// </summary>
 	public void OnRealTimeMessageReceived(bool isReliable, string senderId, byte[] data)
 	{
-		byte _Package = 0;
-
 		ReadPackage.StartRead(data);
-		_Package = ReadPackage.ReadByte();
+		byte _Package = ReadPackage.ReadByte();
       
       if(_Package == 1) { // 1 - Отображается одинаково на всех, но могут столкновения
          // Ignores a snapshot outside gameplay or when one has already been applied this frame.
          if(SceneManager.GetActiveScene().name.Contains("Game_level") && isSnapshotAllowed) { isSnapshotAllowed = false;
-            bool[] _BitArray = new bool[8];
             HeroRecieved();
             
             int _ZombiesLenght = ReadPackage.ReadByte();
@@ -1233,8 +1230,7 @@ public class GeneralScr : MonoBehaviour, RealTimeMultiplayerListener {
      {
       AndroidJavaClass AJC = new AndroidJavaClass("java.util.Locale");
       AndroidJavaObject AJO = AJC.CallStatic<AndroidJavaObject>("getDefault");
-      string Country = AJO.Call<string>("getLanguage");
-      return Country;
+      return AJO.Call<string>("getLanguage");
      }
      catch (Exception)
      {

@@ -58,8 +58,7 @@ public class MovingAvoidObject : OverridableMonoBehaviour
     /// </summary>
     Vector3 GetAllHitsV3(ref RaycastHit2D[] _hits)
     {
-        Vector3 Return;
-        Return = new Vector3();
+        Vector3 Return = new Vector3();
         for(int i = 0; i < _hits.Length; i++)
         {
             Return = Return + _hits[i].collider.gameObject.transform.position;

@@ -11,9 +11,7 @@ public class ini_get : MonoBehaviour {
 		
 		_GeneralScr = GameObject.Find("GeneralObj").GetComponent<GeneralScr>();
 		
-		string strok =_GeneralScr.language.GetSetting(_GeneralScr.lang_os,"val"+number_val);
-	
-		gameObject.GetComponent<TextMeshProUGUI>().text=strok;
+		gameObject.GetComponent<TextMeshProUGUI>().text=_GeneralScr.language.GetSetting(_GeneralScr.lang_os,"val"+number_val);
 	}
 	
 	/// <summary>
@@ -24,9 +22,7 @@ public class ini_get : MonoBehaviour {
 	{
 		_GeneralScr = GameObject.Find("GeneralObj").GetComponent<GeneralScr>();
 		
-		string strok =_GeneralScr.language.GetSetting(_GeneralScr.lang_os,"val"+number_val);
-	
-		gameObject.GetComponent<TextMeshProUGUI>().text=strok;
+		gameObject.GetComponent<TextMeshProUGUI>().text=_GeneralScr.language.GetSetting(_GeneralScr.lang_os,"val"+number_val);
 	}
 	
 }

@@ -1,5 +1,5 @@
 // The game scenes (Game_level, Game_level2), their prefabs, the guest's mirror prefabs and the
-// layer setup: what Unity's scene and prefab files hold for the scripts in src/ (scenes.md).
+// layer setup: what Unity's scene and prefab files hold for the scripts in src/.
 using System;
 using Spine.Unity;
 using TMPro;

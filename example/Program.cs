@@ -1,5 +1,5 @@
 // The start: does Unity's part for the game in src/. It registers one scene builder per scene in
-// build order, loads Main_level, runs frames at 60 a second and takes typed commands (scenes.md).
+// build order, loads Main_level, runs frames at 60 a second and takes typed commands.
 using System;
 using System.Collections.Concurrent;
 using System.Globalization;

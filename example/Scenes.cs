@@ -1,4 +1,4 @@
-// The scene builders of the menus and GeneralObj, in build order (scenes.md); Game_level's are in GameScenes.cs.
+// The scene builders of the menus and GeneralObj, in build order; Game_level's are in GameScenes.cs.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -33,7 +33,7 @@ public static class Scenes
         go.AddComponent<AdmobMediator>();
         Transform prefabs = Holder("Prefabs", go.transform);
         g.Sounds = new AudioClip[28];
-        for (int i = 0; i < 28; i++) g.Sounds[i] = Clip("Sound" + i, i == 25 ? 0.2f : 1f);
+        for (int i = 0; i < g.Sounds.Length; i++) g.Sounds[i] = Clip("Sound" + i, i == 25 ? 0.2f : 1f);
         g.Sounds[0] = Clip("BattleMusic", 60f); g.Sounds[1] = Clip("MenuMusic", 60f);
         g.Sounds[26] = Clip("WinMusic", 5f); g.Sounds[27] = Clip("DefeatMusic", 5f);
         g.WeaponsSprites = Blanks(6);

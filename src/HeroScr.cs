@@ -61,8 +61,7 @@ public class HeroScr : MonoBehaviour
 
     private GameManagerScr _GameManagerScr;
     /// <summary>
-    /// Compared with SqrtDistance2, so this appears to be a squared-distance threshold; the result
-    /// depends on UniScrs.
+    /// Compared with SqrtDistance2, so this is a squared distance.
     /// </summary>
     private float DistanceToSlowSpeed = 2000f;
     private Vector3 ContsrDelta;
